@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class PushNotificationScript : MonoBehaviour 
+{
+	void Start()
+	{
+		
+	}
+
+	void Update()
+	{
+		
+	}
+
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SceneChange : MonoBehaviour 
+{
+	public void OnClickStartGame()
+	{
+		Application.LoadLevel("Game");
+	}
+}
