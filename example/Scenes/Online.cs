@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static void MainGameOnline()
+        {
+        }
+
+        static void OnlineMenuScene()
+        {
+        }
+    }
+}
