@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Facebook.Unity;
-using TouchScript;
 using TouchScript.Gestures;
-using TouchScript.Hit;
 using UnityEngine.SceneManagement;
 
 public class FBholder : MonoBehaviour 

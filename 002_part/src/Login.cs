@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Facebook.MiniJSON;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
-using UnityEngine.EventSystems;
 
 //Handles 29Cards login. With email and password. 
 public class Login : MonoBehaviour {

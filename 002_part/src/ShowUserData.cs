@@ -4,9 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Facebook.MiniJSON;
 using Facebook.Unity;
-using TouchScript;
 using TouchScript.Gestures;
-using TouchScript.Hit;
 using UnityEngine.SceneManagement;
 
 public class ShowUserData : MonoBehaviour 

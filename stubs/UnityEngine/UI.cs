@@ -1,0 +1,103 @@
+// Stand-in for UnityEngine.UI: Text, Image, Button, Toggle, Slider, InputField (values and their events).
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class Image : Graphic
+    {
+        float fill = 1f;
+
+        public Sprite sprite;
+
+        public float fillAmount
+        {
+            get { return fill; }
+            set { fill = Mathf.Clamp01(value); }
+        }
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+
+    public class Toggle : Selectable
+    {
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        bool on = true;
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+
+        public bool isOn
+        {
+            get { return on; }
+            set
+            {
+                if (on != value)
+                {
+                    on = value;
+                    onValueChanged.Invoke(value);
+                }
+            }
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        float current;
+
+        public float minValue;
+        public float maxValue = 1f;
+        public bool wholeNumbers;
+        public SliderEvent onValueChanged = new SliderEvent();
+
+        public float value
+        {
+            get { return current; }
+            set
+            {
+                float v = Mathf.Clamp(value, minValue, maxValue);
+                if (wholeNumbers)
+                {
+                    v = Mathf.Round(v);
+                }
+                if (v != current)
+                {
+                    current = v;
+                    onValueChanged.Invoke(v);
+                }
+            }
+        }
+    }
+
+    public class InputField : Selectable
+    {
+        public string text = "";
+    }
+}
