@@ -1,0 +1,11 @@
+// Stands in for the Facebook SDK's Util helper (global namespace): builds the Graph API query for
+// a user's profile picture.
+public static class Util
+{
+    public static string GetPictureURL(string facebookID, int? width = null, int? height = null, string type = null)
+    {
+        string query = (width != null ? "&width=" + width : "") + (height != null ? "&height=" + height : "")
+            + (type != null ? "&type=" + type : "");
+        return "/" + facebookID + "/picture" + (query != "" ? "?" + query.Substring(1) : "");
+    }
+}
