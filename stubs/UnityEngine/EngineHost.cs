@@ -102,11 +102,12 @@ namespace UnityEngine
         {
             WaitForRequests();
             step++;
+            frameCount++;
             HashSet<KeyCode> swap = down;
             down = pressed;
             pressed = swap;
             pressed.Clear();
-            float dt = Time.deltaTime;
+            double dt = Time.FrameLength * (double)Time.timeScale;
             RunStarts();
             fixedTime += dt;
             while (fixedTime >= Time.fixedDeltaTime - 1e-6 && Time.fixedDeltaTime > 0f)
@@ -126,7 +127,6 @@ namespace UnityEngine
                 Load(s);
             }
             time += dt;
-            frameCount++;
             down.Clear();
         }
 
@@ -375,7 +375,10 @@ namespace UnityEngine
                 }
                 foreach (Component c in go.components.ToArray())
                 {
-                    DestroyNow(c);
+                    if (!(c is Transform))
+                    {
+                        DestroyNow(c);
+                    }
                 }
                 go.destroyed = true;
                 go.transform.destroyed = true;

@@ -48,7 +48,7 @@ namespace UnityEngine
 
     public sealed class MeshFilter : Component
     {
-        Mesh own;
+        [EngineState] Mesh own;
 
         public Mesh sharedMesh;
 

@@ -157,7 +157,9 @@ namespace UnityEngine
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null)
             {
-                return original.MemberwiseClone() as Object;
+                Object plain = (Object)original.MemberwiseClone();
+                plain.name = original.name + "(Clone)";
+                return plain;
             }
             Dictionary<object, object> map = new Dictionary<object, object>();
             GameObject copy = CopyTree(source, map);

@@ -3,12 +3,12 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public const float FrameLength = 0.02f;
+        public const double FrameLength = 0.02;
 
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
 
-        public static float deltaTime { get { return FrameLength * timeScale; } }
+        public static float deltaTime { get { return (float)(FrameLength * timeScale); } }
         public static float time { get { return (float)EngineHost.time; } }
         public static float timeSinceLevelLoad { get { return (float)(EngineHost.time - EngineHost.levelLoadTime); } }
         public static int frameCount { get { return EngineHost.frameCount; } }

@@ -98,6 +98,22 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public string text = "";
+        string value = "";
+
+        public Text textComponent;
+
+        // What is typed shows in the field's Text.
+        public string text
+        {
+            get { return value; }
+            set
+            {
+                this.value = value ?? "";
+                if (textComponent != null)
+                {
+                    textComponent.text = this.value;
+                }
+            }
+        }
     }
 }
