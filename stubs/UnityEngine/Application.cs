@@ -60,12 +60,12 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int sleepTimeout = SleepTimeout.SystemSetting;
-        public static ScreenOrientation orientation = ScreenOrientation.Portrait;
-        public static bool autorotateToPortrait = true;
-        public static bool autorotateToPortraitUpsideDown = true;
-        public static bool autorotateToLandscapeLeft = true;
-        public static bool autorotateToLandscapeRight = true;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+        public static bool autorotateToPortrait { get; set; } = true;
+        public static bool autorotateToPortraitUpsideDown { get; set; } = true;
+        public static bool autorotateToLandscapeLeft { get; set; } = true;
+        public static bool autorotateToLandscapeRight { get; set; } = true;
     }
 
     public static class Handheld
@@ -78,6 +78,6 @@ namespace UnityEngine
 
     public sealed class TouchScreenKeyboard
     {
-        public static bool hideInput;
+        public static bool hideInput { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip clip;
+        public AudioClip clip { get; set; }
 
         public void Play()
         {

@@ -47,11 +47,6 @@ namespace UnityEngine
             return owner.GetComponentInChildren<T>();
         }
 
-        public bool CompareTag(string t)
-        {
-            return owner.CompareTag(t);
-        }
-
         public void SendMessage(string methodName)
         {
             owner.SendMessage(methodName);
@@ -84,7 +79,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 }

@@ -35,7 +35,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<PendingDestroy> destroys = new List<PendingDestroy>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static readonly List<WWW> requests = new List<WWW>();
         static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         static HashSet<KeyCode> down = new HashSet<KeyCode>();
@@ -132,16 +132,8 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            if (Time.timeScale <= 0f)
-            {
-                for (int i = (int)Math.Round(seconds / 0.02); i > 0; i--)
-                {
-                    Step();
-                }
-                return;
-            }
-            double end = time + seconds - 1e-6;
-            while (time < end)
+            // While time stands still (timeScale 0) the frames count as if it ran.
+            for (double left = seconds; left > 1e-6; left -= Time.FrameLength * (Time.timeScale > 0f ? Time.timeScale : 1f))
             {
                 Step();
             }
@@ -421,9 +413,8 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type type, string name)
         {
-            string key = type.FullName + ":" + name;
             MethodInfo found;
-            if (methods.TryGetValue(key, out found))
+            if (methods.TryGetValue((type, name), out found))
             {
                 return found;
             }
@@ -437,7 +428,7 @@ namespace UnityEngine
                     }
                 }
             }
-            methods[key] = found;
+            methods[(type, name)] = found;
             return found;
         }
 

@@ -50,11 +50,6 @@ namespace UnityEngine
             get { return !destroyed && !prefab && activeSelfValue && (trans.parent == null || trans.parent.gameObject.activeInHierarchy); }
         }
 
-        public bool CompareTag(string t)
-        {
-            return tag == t;
-        }
-
         public void SetActive(bool value)
         {
             if (value == activeSelfValue)

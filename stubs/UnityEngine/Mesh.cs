@@ -50,7 +50,7 @@ namespace UnityEngine
     {
         [EngineState] Mesh own;
 
-        public Mesh sharedMesh;
+        public Mesh sharedMesh { get; set; }
 
         // As Unity's: the first read gives this object its own copy of the shared mesh (or a new empty one).
         public Mesh mesh
@@ -78,6 +78,6 @@ namespace UnityEngine
 
     public sealed class MeshCollider : Collider
     {
-        public Mesh sharedMesh;
+        public Mesh sharedMesh { get; set; }
     }
 }

@@ -65,10 +65,5 @@ namespace UnityEngine
         {
             return EngineHost.IsInvoking(this, methodName);
         }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

@@ -95,12 +95,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            T[] all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
-        }
-
         // Instantiate: the copy of a GameObject (or of a Component's GameObject) with its children and components.
 
         public static Object Instantiate(Object original)

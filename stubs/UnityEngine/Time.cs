@@ -5,8 +5,8 @@ namespace UnityEngine
     {
         public const double FrameLength = 0.02;
 
-        public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
+        public static float timeScale { get; set; } = 1f;
+        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float deltaTime { get { return (float)(FrameLength * timeScale); } }
         public static float time { get { return (float)EngineHost.time; } }

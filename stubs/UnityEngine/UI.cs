@@ -5,19 +5,19 @@ namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
     {
-        public Color color = Color.white;
+        public Color color { get; set; } = Color.white;
     }
 
     public class Text : Graphic
     {
-        public string text = "";
+        public string text { get; set; } = "";
     }
 
     public class Image : Graphic
     {
         float fill = 1f;
 
-        public Sprite sprite;
+        public Sprite sprite { get; set; }
 
         public float fillAmount
         {
@@ -28,7 +28,7 @@ namespace UnityEngine.UI
 
     public class Selectable : MonoBehaviour
     {
-        public bool interactable = true;
+        public bool interactable { get; set; } = true;
     }
 
     public class Button : Selectable
@@ -37,7 +37,7 @@ namespace UnityEngine.UI
         {
         }
 
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
     }
 
     public class Toggle : Selectable
@@ -48,7 +48,7 @@ namespace UnityEngine.UI
 
         bool on = true;
 
-        public ToggleEvent onValueChanged = new ToggleEvent();
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
 
         public bool isOn
         {
@@ -72,10 +72,10 @@ namespace UnityEngine.UI
 
         float current;
 
-        public float minValue;
-        public float maxValue = 1f;
-        public bool wholeNumbers;
-        public SliderEvent onValueChanged = new SliderEvent();
+        public float minValue { get; set; }
+        public float maxValue { get; set; } = 1f;
+        public bool wholeNumbers { get; set; }
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
         public float value
         {
@@ -100,7 +100,7 @@ namespace UnityEngine.UI
     {
         string value = "";
 
-        public Text textComponent;
+        public Text textComponent { get; set; }
 
         // What is typed shows in the field's Text.
         public string text

@@ -22,7 +22,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         static string baseUrl;
@@ -43,7 +43,6 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             if (!baseRead)
             {
                 ReadBaseUrl();
@@ -52,7 +51,6 @@ namespace UnityEngine
             EngineHost.requests.Add(this);
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return task.IsCompleted; } }
 
         public string text
@@ -106,10 +104,6 @@ namespace UnityEngine
         internal void Wait()
         {
             task.Wait();
-        }
-
-        public void Dispose()
-        {
         }
     }
 }
