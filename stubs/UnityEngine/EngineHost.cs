@@ -125,6 +125,7 @@ namespace UnityEngine
                 SceneEntry s = pendingLoad;
                 pendingLoad = null;
                 Load(s);
+                levelLoadTime = time + dt;
             }
             time += dt;
             down.Clear();

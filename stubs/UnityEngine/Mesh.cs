@@ -1,12 +1,19 @@
-// Stand-in for UnityEngine's Mesh, MeshFilter and MeshCollider: normals and triangles per sub-mesh.
+// Stand-in for UnityEngine's Mesh, MeshFilter and MeshCollider: vertices, normals and triangles per sub-mesh.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public sealed class Mesh : Object
     {
+        Vector3[] meshVertices = new Vector3[0];
         Vector3[] meshNormals = new Vector3[0];
         List<int[]> subMeshes = new List<int[]> { new int[0] };
+
+        public Vector3[] vertices
+        {
+            get { return (Vector3[])meshVertices.Clone(); }
+            set { meshVertices = (Vector3[])value.Clone(); }
+        }
 
         public Vector3[] normals
         {
