@@ -6,8 +6,8 @@ public class Database : MonoBehaviour {
 	public Text emailT;
 	public Text nameT;
 	public Text msgT;
-	public InputField passField;
-	public InputField rePassField;
+	public UnityEngine.UI.InputField passField;
+	public UnityEngine.UI.InputField rePassField;
 
 	public string url;
 

@@ -17,7 +17,7 @@ public class Login : MonoBehaviour {
 
 	public Text loginEmailT, msgL;
 
-	public InputField passField;
+	public UnityEngine.UI.InputField passField;
 
 	public string loginUrl;
 	
