@@ -36,10 +36,10 @@ namespace Example
                 return true;
             }
             EngineHost.Log("> " + line);
-            string[] parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             string verb = parts[0];
-            string arg = parts.Length > 1 ? parts[1] : "";
-            string rest = parts.Length > 2 ? parts[2] : "";
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            string rest = "";
             switch (verb)
             {
                 case "quit":
@@ -58,6 +58,16 @@ namespace Example
                     Frames();
                     return true;
             }
+            if (verb == "type" || verb == "set")
+            {
+                // A name may hold spaces: the longest start of the line that names an object.
+                int cut = arg.Length;
+                while ((cut = arg.LastIndexOf(' ', cut - 1)) > 0 && Find(arg.Substring(0, cut)) == null)
+                {
+                }
+                rest = cut > 0 ? arg.Substring(cut + 1) : "";
+                arg = cut > 0 ? arg.Substring(0, cut) : arg;
+            }
             GameObject go = Find(arg);
             if (go == null)
             {
@@ -70,7 +80,7 @@ namespace Example
                     Click(go);
                     break;
                 case "type":
-                    go.GetComponent<InputField>().text = rest;
+                    go.GetComponent<UnityEngine.UI.InputField>().text = rest;
                     break;
                 case "set":
                     if (go.GetComponent<Toggle>() != null)
@@ -191,7 +201,7 @@ namespace Example
                 {
                     sb.Append(" \"").Append(text.text).Append('"');
                 }
-                InputField input = go.GetComponent<InputField>();
+                UnityEngine.UI.InputField input = go.GetComponent<UnityEngine.UI.InputField>();
                 if (input != null)
                 {
                     sb.Append(" [").Append(input.text).Append(']');

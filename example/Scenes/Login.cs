@@ -31,6 +31,7 @@ namespace Example
             holder.FBProfilePic = Make.Image("FB Picture", holder.UILogin.transform).gameObject;
             holder.FBProfileName = Make.Text("FB Name", holder.UILogin.transform).gameObject;
             Make.Button("Facebook Logout", holder.UILogin.transform, () => { fbLogin.FBUserLogout(); holder.FBUserLogout(); });
+            holder.UILogin.SetActive(false);
 
             GoogleLoginTemporary google = Make.Object<GoogleLoginTemporary>("GoogleLoginTemporary", canvas);
             google.contentPanel = content;

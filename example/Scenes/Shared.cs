@@ -66,9 +66,9 @@ namespace Example
         }
 
         // An input field with the Text child that shows what is typed.
-        static InputField Field(string name, Transform parent)
+        static UnityEngine.UI.InputField Field(string name, Transform parent)
         {
-            InputField field = Make.Object<InputField>(name, parent);
+            UnityEngine.UI.InputField field = Make.Object<UnityEngine.UI.InputField>(name, parent);
             field.textComponent = Make.Text("Text", field.transform);
             return field;
         }
