@@ -564,7 +564,7 @@ public class PlayerController : MonoBehaviour
 					int iHaveTriumpsAboveThat = IndexOfMinimalTriumph ();
 
 					if (!isTriumphOnTable) {
-						move = iHaveTriumpsAboveThat;
+						move = (iHaveTriumpsAboveThat != -1) ? iHaveTriumpsAboveThat : IndexOfMinimalPointCard (false);
 					} else {
 
 						if (iHaveTriumpsAboveThat == -1) {
