@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Facebook.MiniJSON;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
-using UnityEngine.EventSystems;
 
 //Handles 29Cards login. With email and password. 
 public class Login : MonoBehaviour {
@@ -17,7 +16,7 @@ public class Login : MonoBehaviour {
 
 	public Text loginEmailT, msgL;
 
-	public InputField passField;
+	public UnityEngine.UI.InputField passField;
 
 	public string loginUrl;
 	
