@@ -20,7 +20,6 @@ namespace Example
             controller.AddComponent<CardShuffler>();
             XpController xp = controller.AddComponent<XpController>();
             controller.AddComponent<AudioSource>();
-            controller.AddComponent<PhotonView>();
             Set(game, "nativeManager", storage);
             game.xpController = xp;
             game.opponentImage = Make.Sprite("opponent");
