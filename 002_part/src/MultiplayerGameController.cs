@@ -1816,7 +1816,8 @@ public class MultiplayerGameController : Photon.MonoBehaviour
 
     public void DoubleSendingMethod()
     {
-        allPlayers[whoGaveDouble - 1].doubleImage.SetActive(true);
+        if (isDoubleCalled)
+            allPlayers[whoGaveDouble - 1].doubleImage.SetActive(true);
         photonView.RPC("SendDoubleSignal", PhotonTargets.Others, isDoubleCalled, whoGaveDouble);
     }
 
