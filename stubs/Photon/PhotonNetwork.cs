@@ -19,7 +19,8 @@ public enum PeerState
     PeerCreated,
     ConnectingToMasterserver,
     JoinedLobby,
-    Joined
+    Joined,
+    Disconnecting
 }
 
 public class RoomOptions
@@ -34,7 +35,7 @@ public class TypedLobby
 public static class PhotonNetwork
 {
     private static PeerState state = PeerState.PeerCreated;
-    private static int connectFrame;
+    private static int connectFrame, disconnectFrame;
 
     public static bool automaticallySyncScene { get; set; }
 
@@ -57,6 +58,10 @@ public static class PhotonNetwork
             {
                 state = PeerState.JoinedLobby;
             }
+            if (state == PeerState.Disconnecting && Time.frameCount != disconnectFrame)
+            {
+                state = PeerState.PeerCreated;
+            }
             return state;
         }
     }
@@ -67,7 +72,8 @@ public static class PhotonNetwork
         {
             PeerState now = connectionStateDetailed;
             return now == PeerState.PeerCreated ? ConnectionState.Disconnected
-                : now == PeerState.ConnectingToMasterserver ? ConnectionState.Connecting : ConnectionState.Connected;
+                : now == PeerState.ConnectingToMasterserver ? ConnectionState.Connecting
+                : now == PeerState.Disconnecting ? ConnectionState.Disconnecting : ConnectionState.Connected;
         }
     }
 
@@ -114,11 +120,13 @@ public static class PhotonNetwork
         return true;
     }
 
+    // Disconnecting lasts until the next frame, as PUN's waits for the server, then the peer is new.
     public static void Disconnect()
     {
         room = null;
         player.ID = -1;
-        state = PeerState.PeerCreated;
+        state = PeerState.Disconnecting;
+        disconnectFrame = Time.frameCount;
     }
 
     public static bool JoinRandomRoom()
