@@ -1,3 +1,5 @@
+extern alias game;
+
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -55,7 +57,8 @@ namespace Example
         static GameObject CallRoomBoard()
         {
             GameObject root = Make.Object("Game Room");
-            Room room = root.AddComponent<Room>();
+            // The game's Room, not Photon's (both are global names).
+            game::Room room = root.AddComponent<game::Room>();
             room.room = root.AddComponent<Button>();
             room.roomImage = root.AddComponent<Image>();
             room.prizeLabel = Make.Text("Prize", root.transform);
