@@ -225,6 +225,21 @@ namespace Example
                 {
                     sb.Append(" value ").Append(slider.value.ToString(CultureInfo.InvariantCulture));
                 }
+                MeshFilter filter = go.GetComponent<MeshFilter>();
+                if (filter != null && filter.sharedMesh != null)
+                {
+                    Mesh mesh = filter.sharedMesh;
+                    sb.Append(" normals ").Append(string.Join(" ", mesh.normals)).Append(" triangles");
+                    for (int m = 0; m < mesh.subMeshCount; m++)
+                    {
+                        sb.Append(' ').Append(string.Join(",", mesh.GetTriangles(m)));
+                    }
+                    MeshCollider collider = go.GetComponent<MeshCollider>();
+                    if (collider != null)
+                    {
+                        sb.Append(collider.sharedMesh == mesh ? ", collider on this mesh" : ", collider without it");
+                    }
+                }
                 Button button = go.GetComponent<Button>();
                 if (button != null)
                 {
