@@ -1,0 +1,411 @@
+using System;
+using System.Collections.Generic;
+using Example;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    // The online lobby and the online board on the one-client Photon stand-in: the board plays in its
+    // special mode, against a named stand-in opponent and bots.
+    public class OnlineTests
+    {
+        static string Scene
+        {
+            get { return SceneManager.GetActiveScene().name; }
+        }
+
+        static MultiplayerGameController Game
+        {
+            get { return Host.Find("OnlineGameController").GetComponent<MultiplayerGameController>(); }
+        }
+
+        // What a new run of the game starts with, though other tests ran before in this process: no Photon
+        // connection or player name, no account.
+        static void Fresh()
+        {
+            PhotonNetwork.Disconnect();
+            PhotonNetwork.playerName = null;
+            UserInfo.UniqueID = 0;
+            UserInfo.PlayerName = null;
+        }
+
+        // A fresh start, then the lobby from User Home.
+        public static Play Lobby(string seed = "29", int silver = 0)
+        {
+            Play p = new Play(seed).Start();
+            Fresh();
+            if (silver > 0)
+            {
+                PlayerPrefs.SetInt(NativeStorageManager.SilverCoin, silver);
+            }
+            p.Do("click Guest", "click Online Board", "wait 1");
+            return p;
+        }
+
+        // Finds an opponent, retrying after a time-out, until the board is loaded; returns the seconds waited.
+        public static int ToBoard(Play p)
+        {
+            p.Do("click Find Opponent");
+            return WaitForBoard(p);
+        }
+
+        static int WaitForBoard(Play p)
+        {
+            int s = 0;
+            for (; Scene != "mainGameOnline" && s < 600; s++)
+            {
+                if (Host.Find("Retry") != null)
+                {
+                    p.Do("click Retry");
+                }
+                p.Do("wait 1");
+            }
+            return s;
+        }
+
+        // An e-mail account on the server stand-in, logged in, on the board.
+        public static Served Served(string seed, params string[] fields)
+        {
+            Served s = new Served();
+            Environment.SetEnvironmentVariable("RANDOM_SEED", seed);
+            s.P.Start();
+            Fresh();
+            s.LogIn("ann@example.com", "secret1", fields);
+            s.P.Do("click Online Board", "wait 1");
+            ToBoard(s.P);
+            return s;
+        }
+
+        public static List<string> Hand()
+        {
+            List<string> cards = new List<string>();
+            foreach (Transform card in Host.Find("PlayerDOWN").transform)
+            {
+                if (card.tag != "Untagged")
+                {
+                    cards.Add(card.tag);
+                }
+            }
+            return cards;
+        }
+
+        // Taps the cards of the hand in turn until one is taken; returns it.
+        public static string PlayACard(Play p)
+        {
+            foreach (string card in Hand())
+            {
+                p.Do("tap " + card);
+                if (!Hand().Contains(card))
+                {
+                    return card;
+                }
+            }
+            return null;
+        }
+
+        // The text shown by the informer panel within a few seconds (messages queue, one at a time).
+        static string Message(Play p)
+        {
+            for (int i = 0; i < 10 && Host.Find("Informer Panel/Message") == null; i++)
+            {
+                p.Do("wait 0.5");
+            }
+            return p.Get<Text>("Informer Panel/Message").text;
+        }
+
+        static int Seconds(string time)
+        {
+            string[] parts = time.Split(" : ");
+            return int.Parse(parts[0]) * 60 + int.Parse(parts[1]);
+        }
+
+        // ---- The lobby ----
+
+        [Fact]
+        public void LobbyConnectsThenShowsTheExpectedTime()
+        {
+            using Play p = new Play().Start();
+            Fresh();
+            p.Do("click Guest", "click Online Board");
+            Assert.Equal("Online Menu", Scene);
+            Assert.Equal("Connecting...", p.Get<Text>("Connection Status").text);
+            Assert.Null(Host.Find("Find Opponent"));
+            p.Do("wait 1");
+            Assert.Null(Host.Find("Connection Status"));
+            Assert.NotNull(Host.Find("Find Opponent Panel/Required Coins"));
+            // 115 + Random.Range(3, 25) seconds, shown as "0m : ss".
+            Assert.InRange(Seconds(p.Get<Text>("Expected Time").text), 118, 139);
+            Assert.False(PhotonNetwork.inRoom);
+        }
+
+        [Fact]
+        public void FindOpponentCountsDownInANewRoom()
+        {
+            using Play p = Lobby();
+            int expected = Seconds(p.Get<Text>("Expected Time").text);
+            string log = p.Do("click Find Opponent", "wait 10");
+            Assert.Contains("OnPhotonRandomJoinFailed", log);
+            Assert.Contains("OnCreatedRoom", log);
+            Assert.StartsWith("myRoom", PhotonNetwork.room.name);
+            Assert.Null(Host.Find("Find Opponent Panel"));
+            Assert.NotNull(Host.Find("Cancel"));
+            Assert.Equal(expected - 10, Seconds(p.Get<Text>("Expected Time").text));
+        }
+
+        [Theory]
+        [InlineData(49, false)]
+        [InlineData(50, true)]
+        public void FindOpponentNeedsFiftySilver(int silver, bool searches)
+        {
+            using Play p = Lobby("29", silver);
+            p.Do("click Find Opponent");
+            Assert.Equal(searches, PhotonNetwork.inRoom);
+            Assert.Equal(!searches, Host.Find("Invalid Coins") != null);
+            Assert.Equal(!searches, Host.Find("Required Coins") == null && Host.Find("Find Opponent") != null);
+        }
+
+        [Fact]
+        public void CancelLeavesTheRoomAndOffersANewSearch()
+        {
+            using Play p = Lobby();
+            p.Do("click Find Opponent", "wait 5", "click Cancel");
+            Assert.False(PhotonNetwork.inRoom);
+            Assert.Null(Host.Find("Cancel Panel"));
+            Assert.NotNull(Host.Find("Find Opponent"));
+            Assert.InRange(Seconds(p.Get<Text>("Expected Time").text), 118, 139);
+            // The count-down and the wait stop: no board comes.
+            p.Do("wait 150");
+            Assert.Equal("Online Menu", Scene);
+            Assert.NotNull(Host.Find("Find Opponent"));
+        }
+
+        [Fact]
+        public void NoOpponentInTimeOffersRetry()
+        {
+            // Seed 29 rolls no board-alone window on the first search.
+            using Play p = Lobby("29");
+            int expected = Seconds(p.Get<Text>("Expected Time").text);
+            p.Do("click Find Opponent", "wait " + expected);
+            Assert.NotNull(Host.Find("Cancel"));
+            p.Do("wait 2");
+            Assert.Equal("Online Menu", Scene);
+            Assert.False(PhotonNetwork.inRoom);
+            Assert.Null(Host.Find("Cancel"));
+            Assert.Null(Host.Find("Find Opponent"));
+            p.Do("click Retry");
+            Assert.True(PhotonNetwork.inRoom);
+            Assert.NotNull(Host.Find("Cancel"));
+            Assert.Null(Host.Find("Retry"));
+        }
+
+        [Theory]
+        [InlineData("click Go Back")]
+        [InlineData("key Escape")]
+        public void GoBackLeavesTheRoomForUserHome(string command)
+        {
+            using Play p = Lobby();
+            p.Do("click Find Opponent", "wait 3", command);
+            Assert.Equal("User Home", Scene);
+            Assert.False(PhotonNetwork.inRoom);
+            Assert.False(PhotonNetwork.automaticallySyncScene);
+        }
+
+        [Fact]
+        public void ReloadAfterADisconnect()
+        {
+            using Play p = Lobby();
+            // Back in the lobby while still connected: the lobby drops the connection and offers a reload.
+            p.Do("click Go Back", "click Online Board", "wait 1");
+            Assert.NotNull(Host.Find("Reload"));
+            Assert.Null(Host.Find("Connection Status"));
+            Assert.Null(Host.Find("Find Opponent"));
+            Assert.False(PhotonNetwork.connected);
+            p.Do("click Reload");
+            Assert.Equal("Online Menu", Scene);
+            Assert.Equal("Connecting...", p.Get<Text>("Connection Status").text);
+            p.Do("wait 1");
+            Assert.True(PhotonNetwork.connected);
+            Assert.NotNull(Host.Find("Find Opponent"));
+        }
+
+        [Fact]
+        public void BoardLoadsAloneWithinTheRandomWindow()
+        {
+            using Play p = Lobby("46");
+            int expected = Seconds(p.Get<Text>("Expected Time").text);
+            // The board may come between waitingTime - 60 and waitingTime - 5 seconds, the room hidden.
+            p.Do("click Find Opponent", "wait " + (expected - 60));
+            Assert.Equal("Online Menu", Scene);
+            int s = WaitForBoard(p);
+            Assert.InRange(expected - 60 + s, expected - 59, expected - 4);
+            Assert.Equal(1, PhotonNetwork.room.playerCount);
+            Assert.False(PhotonNetwork.room.visible);
+            Assert.True(Game.isSpecialMode);
+        }
+
+        // ---- The board ----
+
+        static Play Board(string seed = "29")
+        {
+            Play p = Lobby(seed);
+            ToBoard(p);
+            return p;
+        }
+
+        static bool Shown(string name)
+        {
+            return Host.Find(name) != null;
+        }
+
+        [Fact]
+        public void EntryCostsFiftySilverAgainstANamedOpponent()
+        {
+            using Served s = Served("7");
+            Assert.Equal("mainGameOnline", s.Scene);
+            Assert.True(Game.isSpecialMode);
+            Assert.Equal(950, PlayerPrefs.GetInt(NativeStorageManager.SilverCoin));
+            Assert.Equal("950", s.P.Get<Text>("Silver Coin").text);
+            Assert.Equal("950", s.Server.Account("ann@example.com")["silver_coin"]);
+            Assert.Equal("1", s.Server.Account("ann@example.com")["silver_total_play"]);
+            Assert.Contains(s.P.Get<Text>("Right Name").text, CardVariables.userNames);
+            Assert.Equal("opponent", s.P.Get<Image>("Right Picture").sprite.name);
+            Assert.Equal("LEFT", s.P.Get<Text>("Left Name").text);
+        }
+
+        [Fact]
+        public void BiddingCountsDownAndPassesForYou()
+        {
+            using Play p = Board();
+            Play(p, 10, () => Shown("Call Board"));
+            // Down bids first in the first round: four cards dealt, the call board open, its timer running.
+            Assert.Equal(4, Hand().Count);
+            Assert.Equal("16", p.Get<Text>("Call Text").text);
+            p.Do("wait 7");
+            Assert.InRange(p.Get<Image>("Down Timer Fill").fillAmount, 0.4f, 0.6f);
+            string log = p.Do("wait 8.5");
+            Assert.Contains("Player 1 passed the call", log);
+            Assert.False(Shown("Call Board"));
+            Assert.False(Shown("Down Timer"));
+            // The bots call in turn, each with its own count-down, shown on their seats.
+            Assert.True(Shown("Right Timer"));
+            p.Do("wait 2");
+            Assert.Matches("^(1[6-9]|2[0-8]|Pass)$", p.Get<Text>("Right Status Text").text);
+        }
+
+        [Fact]
+        public void ACallTheTrumpAndARoundOfTricks()
+        {
+            using Play p = Board();
+            Play(p, 10, () => Shown("Call Board"));
+            p.Do("click 20");
+            Play(p, 30, () => Shown("Trump Selector"));
+            Assert.Equal("YOU", p.Get<Text>("Bidder").text);
+            Assert.Equal("20", p.Get<Text>("Bid").text);
+            Assert.Equal("5 XP", p.Get<Text>("XP Text").text);
+            p.Do("click S");
+            Assert.Equal("S", Game.triumphCardName);
+            Play(p, 30, () => Shown("Single Hand Panel"));
+            Assert.Equal(8, Hand().Count);
+            p.Do("click No");
+            int tricks = 0;
+            Play(p, 200, () =>
+            {
+                tricks = Math.Max(tricks, Game.globalRoundCounter);
+                return Shown("Round Result");
+            });
+            Assert.Equal(9, tricks);
+            Assert.Equal("You won the round", p.Get<Text>("Round Result Text").text);
+            Assert.Equal("10 XP", p.Get<Text>("XP Text").text);
+            Assert.Equal("Starting new round in... 5", p.Get<Text>("New Round Starting").text);
+            Assert.True(Shown("Team Score 1"));
+            // The next round deals by itself, Right bidding first.
+            string log = p.Do("wait 8");
+            Assert.Contains("This is round = 2", log);
+            Assert.False(Shown("Round Result"));
+            Assert.Equal(2, Game.batonHolder);
+        }
+
+        [Fact]
+        public void DoubleTheOpponentsCall()
+        {
+            using Play p = Board("5");
+            Play(p, 120, () => Shown("Double Panel"), "Pass");
+            string bidder = CardVariables.playerName[Game.highestBidderID];
+            Assert.Equal("Do you want to give Double to " + bidder + "?", p.Get<Text>("Double Question").text);
+            p.Do("click Double");
+            Assert.True(Game.isDoubleCalled);
+            Assert.True(Shown("Down Double"));
+            Assert.False(Shown("Double Panel"));
+        }
+
+        [Fact]
+        public void RedoubleABotsDouble()
+        {
+            using Play p = Board("31");
+            Play(p, 120, () => Shown("Redouble Panel"), "16", "17", "18", "S");
+            Assert.True(Game.isDoubleCalled);
+            p.Do("click Redouble");
+            Assert.True(Game.isReDoubleCalled);
+            Assert.True(Shown("Down Redouble"));
+            // The double mark of the bot gives way to the redouble mark.
+            Assert.Contains(Game.whoGaveDouble, new[] { 2, 4 });
+            Assert.False(Shown("Right Double") || Shown("Left Double"));
+            // A lost round costs four.
+            Play(p, 200, () => Shown("Round Result"), "No");
+            Assert.Equal(-4, Game.upDownTeamStatus);
+        }
+
+        [Fact]
+        public void SingleHandWithoutThePartner()
+        {
+            using Play p = Board();
+            Play(p, 60, () => Shown("Single Hand Panel"), "20", "S");
+            string log = p.Do("click Yes");
+            Assert.Contains("YOU will play single hand", log);
+            Assert.Equal(0, Host.Find("PlayerUP").transform.childCount);
+            Assert.False(Shown("Show Trump"));
+            // Down leads; the first trick lost loses the round, three points.
+            Play(p, 30, () => Shown("Round Result"));
+            Assert.Equal("You lost the round", p.Get<Text>("Round Result Text").text);
+            Assert.Equal(-3, Game.upDownTeamStatus);
+            Assert.True(Shown("Team Score 3"));
+        }
+
+        [Fact]
+        public void InvalidDealIsAbortedByItself()
+        {
+            using Play p = Board("13");
+            Play(p, 120, () => Shown("Invalid Deal Panel"), "Pass");
+            Assert.EndsWith("The round should be aborted!!", p.Get<Text>("Invalid Deal Message").text);
+            Assert.Contains("Starting new round in...", p.Get<Text>("New Round Starting").text);
+            string log = p.Do("wait 8");
+            Assert.Contains("This is round = 2", log);
+            Assert.False(Shown("Invalid Deal Panel"));
+            Assert.Equal(0, Game.upDownTeamStatus + Game.leftRightTeamStatus);
+        }
+
+        // Plays as a user would, a second at a time: clicks each of answers that shows and, on its turn,
+        // plays a card; until done() holds or the seconds are over.
+        public static void Play(Play p, int seconds, Func<bool> done, params string[] answers)
+        {
+            for (int s = 0; s < seconds && !done(); s++)
+            {
+                foreach (string answer in answers)
+                {
+                    if (Host.Find(answer) != null)
+                    {
+                        p.Do("click " + answer);
+                    }
+                }
+                if (Host.Find("Down Status") != null)
+                {
+                    PlayACard(p);
+                }
+                p.Do("wait 1");
+            }
+        }
+    }
+}
