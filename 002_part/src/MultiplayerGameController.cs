@@ -886,7 +886,7 @@ public class MultiplayerGameController : Photon.MonoBehaviour
             allPlayers[playerDown.playerID - 1].timerImageObject.SetActive(false);
             Debug.Log("Time Image is " + allPlayers[showCounterOfWhichPlayer - 1].timerImageObject.GetActive());
             Debug.Log("Stop Counting is " + stopCounting + " while pDown calling");
-            if (!stopCounting)
+            if (!stopCounting && callBoard.activeSelf)
             {
                 callBoard.SetActive(false);
                 playerDown.myCall = 15;
@@ -993,7 +993,7 @@ public class MultiplayerGameController : Photon.MonoBehaviour
         allPlayers[showCounterOfWhichPlayer - 1].timerImageObject.SetActive(false);
         if (!stopCounting)
         {
-            if (localNB == playerDown.playerID)
+            if (localNB == playerDown.playerID && callBoard.activeSelf)
             {
                 callBoard.SetActive(false);
                 playerDown.myCall = 15;
