@@ -387,6 +387,104 @@ namespace Tests
             Assert.Equal(0, Game.upDownTeamStatus + Game.leftRightTeamStatus);
         }
 
+        [Fact]
+        public void CardsFollowTheLeadAndTheShownTrump()
+        {
+            using Play p = Board("1");
+            Play(p, 60, () => Shown("Single Hand Panel"), "Pass");
+            // Out of turn a tap does nothing.
+            string first = Hand()[0];
+            p.Do("tap " + first, "click No");
+            Assert.Contains(first, Hand());
+            bool followed = false, trumped = false;
+            for (int s = 0; s < 900 && !(followed && trumped); s++)
+            {
+                if (Shown("Down Status") && Game.globalMoveCounter > 1 && !Shown("Informer Panel"))
+                {
+                    char lead = CardVariables.CardMapReverse[Game.PreviousHandCards[Game.winnerOfLastHand - 1]][0];
+                    char trump = Game.triumphCardName[0];
+                    List<string> hand = Hand();
+                    string other = hand.Find(c => c[0] != lead && c[0] != trump);
+                    if (!followed && other != null && hand.Exists(c => c[0] == lead))
+                    {
+                        p.Do("tap " + other);
+                        Assert.Equal("Wrong Move! You Should Play " + new Dictionary<char, string> { { 'S', "Spades" }, { 'H', "Hearts" }, { 'C', "Clubs" }, { 'D', "Dices" } }[lead], Message(p));
+                        Assert.Contains(other, Hand());
+                        followed = true;
+                    }
+                    else if (!trumped && !Game.isTriumphCardShown && other != null && !hand.Exists(c => c[0] == lead) && hand.Exists(c => c[0] == trump))
+                    {
+                        // Without the lead suit the trump may be shown; then a trump must follow.
+                        p.Do("click Show Trump");
+                        Assert.True(Shown("Trump " + trump));
+                        p.Do("tap " + other);
+                        Assert.Equal("Wrong Move! Please Give A Trump Card", Message(p));
+                        Assert.Contains(other, Hand());
+                        trumped = true;
+                    }
+                }
+                Play(p, 1, () => false, "Pass", "No");
+            }
+            Assert.True(followed, "no turn to break the lead");
+            Assert.True(trumped, "no turn to show the trump");
+        }
+
+        [Fact]
+        public void InactiveForFortyFiveSecondsIsKickedOut()
+        {
+            using Play p = Board();
+            Play(p, 120, () => Shown("Down Status"), "Pass", "S", "No");
+            p.Do("wait 25");
+            Assert.False(Shown("Inactivity Panel"));
+            p.Do("wait 10");
+            Assert.Equal("Hurry up and Play a Card. Otherwise, opponent will win.", p.Get<Text>("Inactive Text").text);
+            Assert.InRange(int.Parse(p.Get<Text>("Inactivity Time").text), 5, 15);
+            p.Do("wait 16");
+            Assert.Equal("You were inactive for a long time. You are out of the room.", p.Get<Text>("Round Result Text").text);
+            Assert.False(PhotonNetwork.inRoom);
+            Assert.False(Shown("Inactivity Panel"));
+            p.Do("click Back To Main Menu");
+            Assert.Equal("User Home", Scene);
+            Assert.Equal("950", p.Get<Text>("Silver Coin").text);
+        }
+
+        [Fact]
+        public void GameWonBySixPaysAHundredAndSyncs()
+        {
+            using Served s = Served("7", "xp", "290");
+            Play(s.P, 900, () => Shown("Game Won Panel") || Shown("Game Lost Panel"), "Pass", "S", "Double", "Redouble", "No");
+            Assert.True(Shown("Game Won Panel"));
+            Assert.Equal(-6, Game.leftRightTeamStatus);
+            Assert.False(PhotonNetwork.inRoom);
+            s.P.Do("wait 1");
+            var account = s.Server.Account("ann@example.com");
+            Assert.Equal("1050", account["silver_coin"]);
+            Assert.Equal("1", account["silver_total_win"]);
+            // 290 XP and the game's 20 pass level 1's 300 (100 + 200): level 2 with 10 left.
+            Assert.Equal("2", account["level"]);
+            Assert.Equal("10", account["xp"]);
+            s.P.Do("click Won Main Menu", "wait 1");
+            Assert.Equal("User Home", s.Scene);
+            Assert.Equal("1050", s.P.Get<Text>("Silver Coin").text);
+            Assert.Equal("2", s.P.Get<Text>("Level").text);
+        }
+
+        [Fact]
+        public void DrawAfterTwentyMinutesPaysBackFifty()
+        {
+            using Served s = Served("4");
+            Play(s.P, 1500, () => Shown("Back To Main Menu") || Shown("Game Won Panel") || Shown("Game Lost Panel"), "Pass", "S", "Double", "Redouble", "No");
+            // The round running at 20 minutes is played out; the next one is not dealt.
+            Assert.Equal("Time remaining \n0 m 0 s", s.P.Get<Text>("Game Duration").text);
+            Assert.Equal(Game.upDownTeamStatus, Game.leftRightTeamStatus);
+            Assert.Equal("The Game is drawn. The prize will be equally splitted. Thank You.", s.P.Get<Text>("Round Result Text").text);
+            s.P.Do("wait 1");
+            Assert.Equal("1000", s.Server.Account("ann@example.com")["silver_coin"]);
+            Assert.Equal("0", s.Server.Account("ann@example.com")["silver_total_win"]);
+            s.P.Do("key Escape");
+            Assert.Equal("User Home", s.Scene);
+        }
+
         // Plays as a user would, a second at a time: clicks each of answers that shows and, on its turn,
         // plays a card; until done() holds or the seconds are over.
         public static void Play(Play p, int seconds, Func<bool> done, params string[] answers)
