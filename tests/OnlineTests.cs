@@ -33,7 +33,7 @@ namespace Tests
         }
 
         // A fresh start, then the lobby from User Home.
-        public static Play Lobby(string seed = "29", int silver = 0)
+        static Play Lobby(string seed = "29", int silver = 0)
         {
             Play p = new Play(seed).Start();
             Fresh();
@@ -46,7 +46,7 @@ namespace Tests
         }
 
         // Finds an opponent, retrying after a time-out, until the board is loaded; returns the seconds waited.
-        public static int ToBoard(Play p)
+        static int ToBoard(Play p)
         {
             p.Do("click Find Opponent");
             return WaitForBoard(p);
@@ -67,7 +67,7 @@ namespace Tests
         }
 
         // An e-mail account on the server stand-in, logged in, on the board.
-        public static Served Served(string seed, params string[] fields)
+        static Served Served(string seed, params string[] fields)
         {
             Served s = new Served();
             Environment.SetEnvironmentVariable("RANDOM_SEED", seed);
@@ -79,7 +79,7 @@ namespace Tests
             return s;
         }
 
-        public static List<string> Hand()
+        static List<string> Hand()
         {
             List<string> cards = new List<string>();
             foreach (Transform card in Host.Find("PlayerDOWN").transform)
@@ -93,7 +93,7 @@ namespace Tests
         }
 
         // Taps the cards of the hand in turn until one is taken; returns it.
-        public static string PlayACard(Play p)
+        static string PlayACard(Play p)
         {
             foreach (string card in Hand())
             {
@@ -106,6 +106,38 @@ namespace Tests
             return null;
         }
 
+        static Play Board(string seed = "29")
+        {
+            Play p = Lobby(seed);
+            ToBoard(p);
+            return p;
+        }
+
+        static bool Shown(string name)
+        {
+            return Host.Find(name) != null;
+        }
+
+        // Plays as a user would, a second at a time: clicks each of answers that shows and, on its turn,
+        // plays a card; until done() holds or the seconds are over.
+        static void Play(Play p, int seconds, Func<bool> done, params string[] answers)
+        {
+            for (int s = 0; s < seconds && !done(); s++)
+            {
+                foreach (string answer in answers)
+                {
+                    if (Host.Find(answer) != null)
+                    {
+                        p.Do("click " + answer);
+                    }
+                }
+                if (Host.Find("Down Status") != null)
+                {
+                    PlayACard(p);
+                }
+                p.Do("wait 1");
+            }
+        }
         // The text shown by the informer panel within a few seconds (messages queue, one at a time).
         static string Message(Play p)
         {
@@ -247,18 +279,6 @@ namespace Tests
         }
 
         // ---- The board ----
-
-        static Play Board(string seed = "29")
-        {
-            Play p = Lobby(seed);
-            ToBoard(p);
-            return p;
-        }
-
-        static bool Shown(string name)
-        {
-            return Host.Find(name) != null;
-        }
 
         [Fact]
         public void EntryCostsFiftySilverAgainstANamedOpponent()
@@ -485,25 +505,20 @@ namespace Tests
             Assert.Equal("User Home", s.Scene);
         }
 
-        // Plays as a user would, a second at a time: clicks each of answers that shows and, on its turn,
-        // plays a card; until done() holds or the seconds are over.
-        public static void Play(Play p, int seconds, Func<bool> done, params string[] answers)
+        [Fact]
+        public void LeaveTheGameByEscapeOrSettings()
         {
-            for (int s = 0; s < seconds && !done(); s++)
-            {
-                foreach (string answer in answers)
-                {
-                    if (Host.Find(answer) != null)
-                    {
-                        p.Do("click " + answer);
-                    }
-                }
-                if (Host.Find("Down Status") != null)
-                {
-                    PlayACard(p);
-                }
-                p.Do("wait 1");
-            }
+            using Play p = Board();
+            p.Do("key Escape");
+            Assert.True(Shown("Quit Panel"));
+            p.Do("click Keep Playing", "click Settings", "wait 1", "click Main Menu");
+            Assert.False(Shown("Quit Panel") || Shown("Settings Board"));
+            p.Do("click Stay In Game");
+            Assert.True(Shown("Settings Board"));
+            p.Do("click Main Menu", "click Leave Game");
+            Assert.Equal("User Home", Scene);
+            Assert.False(PhotonNetwork.inRoom);
+            Assert.Equal("950", p.Get<Text>("Silver Coin").text);
         }
     }
 }
