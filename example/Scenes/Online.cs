@@ -132,6 +132,7 @@ namespace Example
             seats[0].gameObject.AddComponent<AudioSource>();
             seats[0].turnAlertSound = Clip("turn alert");
             seats[0].activeHandLight = Make.Object("Down Hand Light", canvas);
+            seats[0].activeHandLight.SetActive(false);
             game.playerDown = seats[0];
             game.playerRight = seats[1];
             game.playerUp = seats[2];
