@@ -216,13 +216,13 @@ public class MultiplayerAnimateCards : MonoBehaviour
             {
                 // Only the highest bidder sees the seventh card panel. The coroutine waits until
                 // the countdown ends or a move stops it, and hides the panel only when the
-                // countdown ran out.
+                // countdown ran out with the panel still open.
                 if(mGC.highestBidderID == playerDownScript.playerID)
                 {
                     mGC.ShowSeventhCardToUser();
                     mGC.HaltForSeconds(5);
                     yield return new WaitUntil(() => !mGC.countDownFlag || mGC.stopCounting == true);
-                    if (!mGC.stopCounting)
+                    if (!mGC.stopCounting && mGC.seventhTriumphPanel.activeSelf)
                     {
                         mGC.Hide7thTriumphPanel();
                     }
