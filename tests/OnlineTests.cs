@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -316,6 +317,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ACallMadeByClickIsNotPassedAgainByALaterCountDown()
+        {
+            using Play p = Board("1");
+            Play(p, 120, () => Shown("Double Panel"), "Pass");
+            // The double question runs out unanswered: no second "pass" for Down, one trump, one deal.
+            p.Do("wait 12");
+            Assert.Single(Regex.Matches(p.Output.ToString(), "is setting triumph"));
+            Assert.Single(Regex.Matches(p.Output.ToString(), "Player 1 passed the call"));
+            Assert.Equal(8, Hand().Count);
+        }
+
+        [Fact]
         public void ACallTheTrumpAndARoundOfTricks()
         {
             using Play p = Board();
@@ -348,17 +361,20 @@ namespace Tests
             Assert.Equal(2, Game.batonHolder);
         }
 
-        [Fact]
-        public void DoubleTheOpponentsCall()
+        [Theory]
+        [InlineData("Double")]
+        [InlineData("No Double")]
+        public void DoubleTheOpponentsCallOrNot(string answer)
         {
             using Play p = Board("5");
             Play(p, 120, () => Shown("Double Panel"), "Pass");
             string bidder = CardVariables.playerName[Game.highestBidderID];
             Assert.Equal("Do you want to give Double to " + bidder + "?", p.Get<Text>("Double Question").text);
-            p.Do("click Double");
-            Assert.True(Game.isDoubleCalled);
-            Assert.True(Shown("Down Double"));
+            string log = p.Do("click " + answer, "wait 8");
+            Assert.Equal(answer == "Double", Game.isDoubleCalled);
+            Assert.Equal(answer == "Double", Shown("Down Double"));
             Assert.False(Shown("Double Panel"));
+            Assert.DoesNotContain("Exception", log);
         }
 
         [Fact]
@@ -376,6 +392,24 @@ namespace Tests
             // A lost round costs four.
             Play(p, 200, () => Shown("Round Result"), "No");
             Assert.Equal(-4, Game.upDownTeamStatus);
+        }
+
+        [Fact]
+        public void SeventhCardAsTrump()
+        {
+            using Play p = Board("35");
+            Play(p, 120, () => Shown("Seventh Trump Panel"), "16", "17", "18", "Seventh Card");
+            // The bidder's seventh card, face up to the bidder alone, is the trump and leaves the hand.
+            string seventh = p.Get<Image>("Seventh Trump").sprite.name;
+            Assert.Equal(seventh, Game.triumphCardName);
+            Assert.True(Game.is7thCardTriumph);
+            p.Do("click Seventh Trump OK");
+            Assert.Equal(7, Hand().Count);
+            Assert.DoesNotContain(seventh, Hand());
+            Play(p, 200, () => Shown("Round Result"), "No");
+            Assert.Equal("You won the round", p.Get<Text>("Round Result Text").text);
+            // The count-downs after the OK do not close the panel again: one re-double check, one round.
+            Assert.Single(Regex.Matches(p.Output.ToString(), "Checking for Re-Double"));
         }
 
         [Fact]
