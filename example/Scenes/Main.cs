@@ -7,7 +7,6 @@ namespace Example
     public static partial class Scenes
     {
         // Scene "main": the offline practice board, the user (seat Down) and three bots.
-        // Names the user clicks are one word (Host takes one word for NAME).
         static void Main()
         {
             // GameUIController first: GameController.Start queues a message its Start readies.
@@ -62,16 +61,16 @@ namespace Example
             Make.Text("Message", informer.transform);
             ui.informerPanel = Make.Prefab(informer);
             ui.PlayerImage = Make.Image("Player Picture", canvas);
-            game.controlButton = Make.Button("Control", canvas).gameObject;
-            game.controlButtonText = Make.Text("Label", game.controlButton.transform);
+            game.controlButton = Make.Button("Control Button", canvas).gameObject;
+            game.controlButtonText = Make.Text("Text", game.controlButton.transform);
             game.controlButton.SetActive(false);
 
             // The score board that slides in and out: bid, points, and the teams' status marks.
             UIAnimationController slide = Make.Object<UIAnimationController>("UIAnimationController");
             Transform score = Make.Object("Score Board", canvas).transform;
             slide.gameState = score.gameObject;
-            slide.inBtn = Make.Button("ScoreIn", canvas, slide.ScoreBoardSliderIn).gameObject;
-            slide.outBtn = Make.Button("ScoreOut", canvas, slide.ScoreBoardSliderOut).gameObject;
+            slide.inBtn = Make.Button("Score In", canvas, slide.ScoreBoardSliderIn).gameObject;
+            slide.outBtn = Make.Button("Score Out", canvas, slide.ScoreBoardSliderOut).gameObject;
             ui.HighestBidderName = Make.Text("Bidder", score);
             ui.HighestBid = Make.Text("Bid", score);
             ui.UpDownTeamPointText = Make.Text("Team Points", score, "0");
@@ -136,14 +135,14 @@ namespace Example
             game.confirmButtonObject = Make.Button("Confirm", calls, game.PressConfirmButton).gameObject;
             game.confirmButtonText = Make.Text("Confirm Text", game.confirmButtonObject.transform);
             Make.Button("Pass", calls, game.PressPassButton);
-            game.callSlider = Make.Object<Slider>("Slider", calls);
+            game.callSlider = Make.Object<Slider>("Call Slider", calls);
             game.callSlider.minValue = 16;
             game.callSlider.maxValue = 28;
             game.callSlider.wholeNumbers = true;
             game.callSlider.value = 16;
             game.callSlider.onValueChanged.AddListener(v => game.userCall = v);
             game.sliderObject = game.callSlider.gameObject;
-            game.callBarText = Make.Text("Slider Text", game.sliderObject.transform);
+            game.callBarText = Make.Text("Call Bar", game.sliderObject.transform);
             game.callBoard.SetActive(false);
 
             // Trump: the selector (C, D, H, S or the seventh card), the button that asks to see it, and
@@ -154,9 +153,9 @@ namespace Example
                 Button b = Make.Button(suit.ToString(), game.triumphSelector.transform);
                 b.onClick.AddListener(() => game.SetTriumph(b));
             }
-            Make.Button("Seventh", game.triumphSelector.transform, game.SetSeventhCardTriumph);
+            Make.Button("Seventh Card", game.triumphSelector.transform, game.SetSeventhCardTriumph);
             game.triumphSelector.SetActive(false);
-            game.triumphButton = Make.Button("Trump", canvas, game.ShowTriumphCard).gameObject;
+            game.triumphButton = Make.Button("Show Trump", canvas, game.ShowTriumphCard).gameObject;
             game.triumphButton.SetActive(false);
             game.triumphDummyCards = new List<GameObject>();
             foreach (char suit in CardVariables.indexMap)
@@ -171,12 +170,12 @@ namespace Example
             Transform board = game.setDoublePrefab.transform.GetChild(0);
             game.showWhoWonTheCall = Make.Text("Double Question", board);
             Make.Button("Double", board, game.SetUserDouble);
-            Make.Button("NoDouble", board, game.HideDoublePanel);
+            Make.Button("No Double", board, game.HideDoublePanel);
             game.setReDoublePrefab = Ask("Redouble Panel", canvas);
             board = game.setReDoublePrefab.transform.GetChild(0);
             game.showWhoGaveDouble = Make.Text("Redouble Question", board);
             Make.Button("Redouble", board, game.SetUserReDouble);
-            Make.Button("NoRedouble", board, game.HideReDoublePanel);
+            Make.Button("No Redouble", board, game.HideReDoublePanel);
             game.singlePlayPrefab = Ask("Single Hand Panel", canvas);
             board = game.singlePlayPrefab.transform.GetChild(0);
             Make.Text("Single Hand Question", board, "Do you want to play single hand?");
@@ -187,12 +186,12 @@ namespace Example
 
             game.seventhTriumphPanel = Make.Object("Seventh Trump Panel", canvas);
             game.seventhTriumph = Make.Image("Seventh Trump", game.seventhTriumphPanel.transform);
-            Make.Button("SeventhOK", game.seventhTriumphPanel.transform, game.Hide7thTriumphPanel);
+            Make.Button("Seventh Trump OK", game.seventhTriumphPanel.transform, game.Hide7thTriumphPanel);
             game.seventhTriumphPanel.SetActive(false);
             game.seventhInvalidityPanel = Make.Object("Seventh Invalid Panel", canvas);
             game.seventhInvalidTriumph = Make.Image("Seventh Invalid Trump", game.seventhInvalidityPanel.transform);
             game.seventhTriumphInvalidityMsg = Make.Text("Seventh Invalid Message", game.seventhInvalidityPanel.transform);
-            Make.Button("SeventhAbort", game.seventhInvalidityPanel.transform, game.Hide7thTriumphInvalidityPanel);
+            Make.Button("Seventh Trump Abort", game.seventhInvalidityPanel.transform, game.Hide7thTriumphInvalidityPanel);
             game.seventhInvalidityPanel.SetActive(false);
             game.showGameValidity = Make.Object("Invalid Deal Panel", canvas);
             game.invalidityText = Make.Text("Invalid Deal Message", game.showGameValidity.transform);
@@ -200,7 +199,7 @@ namespace Example
             game.showGameValidity.SetActive(false);
 
             // The last hand's four cards.
-            game.lastHandButton = Make.Button("LastHand", canvas, game.ShowLastHand).gameObject;
+            game.lastHandButton = Make.Button("Last Hand", canvas, game.ShowLastHand).gameObject;
             game.lastHandButton.SetActive(false);
             game.showLastHandPanel = Make.Object("Last Hand Panel", canvas);
             Transform last = game.showLastHandPanel.transform;
@@ -209,7 +208,7 @@ namespace Example
             game.lastCardRight = Make.Image("Last Right", last);
             game.lastCardUp = Make.Image("Last Up", last);
             game.lastCardLeft = Make.Image("Last Left", last);
-            Make.Button("HideLastHand", last, game.HideLastHand);
+            Make.Button("Close Last Hand", last, game.HideLastHand);
             game.showLastHandPanel.SetActive(false);
 
             // The round's result, the game's end, and the saved-game question.
@@ -226,7 +225,7 @@ namespace Example
             Make.Button("Home", game.gameLostPanel.transform, game.GoToMainMenu);
             game.gameLostPanel.SetActive(false);
             game.loadSavedGamePanel = Make.Object("Saved Game Panel", canvas);
-            Make.Button("NewGame", game.loadSavedGamePanel.transform, game.HideLoadSavedGamePanel);
+            Make.Button("New Game", game.loadSavedGamePanel.transform, game.HideLoadSavedGamePanel);
             game.loadSavedGamePanel.SetActive(false);
 
             // Escape's quit panel, and the settings panel with its own quit question.
@@ -237,7 +236,7 @@ namespace Example
             Make.Button("Cancel", ui.quitGamePanel.transform, ui.HideQuitPanel);
             ui.quitGamePanel.SetActive(false);
             MainGameSettings settings = Make.Object<MainGameSettings>("MainGameSettings");
-            settings.gameObject.AddComponent<AudioSource>();
+            settings.gameObject.AddComponent<AudioSource>().clip = Sound("button");
             settings.contentPanel = content;
             settings.panel = SettingsBoard();
             Make.Button("Settings", canvas, settings.ClickPanel);
@@ -283,7 +282,7 @@ namespace Example
                 sb.quitGamePanel.SetActive(false);
                 sb.onlineQuitPanel = Make.Object("Online Quit Panel", root.transform);
                 sb.onlineQuitPanel.SetActive(false);
-                Make.Button("MainMenu", sb.settingsPanel.transform, sb.MainMenuClicked);
+                Make.Button("Main Menu", sb.settingsPanel.transform, sb.MainMenuClicked);
                 sb.signInBtn = Make.Object("Signed Out", sb.settingsPanel.transform);
                 sb.signOutBtn = Make.Object("Signed In", sb.settingsPanel.transform);
                 return Make.Prefab(root);
