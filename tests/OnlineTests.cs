@@ -139,6 +139,7 @@ namespace Tests
                 p.Do("wait 1");
             }
         }
+
         // The text shown by the informer panel within a few seconds (messages queue, one at a time).
         static string Message(Play p)
         {
@@ -196,8 +197,10 @@ namespace Tests
             using Play p = Lobby("29", silver);
             p.Do("click Find Opponent");
             Assert.Equal(searches, PhotonNetwork.inRoom);
-            Assert.Equal(!searches, Host.Find("Invalid Coins") != null);
-            Assert.Equal(!searches, Host.Find("Required Coins") == null && Host.Find("Find Opponent") != null);
+            Assert.Equal(searches, Shown("Cancel"));
+            // Too few coins: the message takes the place of the entry hint.
+            Assert.Equal(!searches, Shown("Invalid Coins"));
+            Assert.False(Shown("Required Coins"));
         }
 
         [Fact]
