@@ -82,7 +82,7 @@ public class CancelController : MonoBehaviour {
 	/// Closes the panel before leaving for the store page.
 	/// </summary>
 	public void GoToPlayStore(){
-		CancelButton ();
+		CancelMessage ();
 		Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_APP_ID");
 	}
 }
