@@ -28,6 +28,11 @@ namespace Example
             Make.Button("Buy", board, cancel.GoToPlayStore);
             Make.Button("Load Game", board, controller != null ? controller.LoadGame : null);
             Make.Button("New Game", board, controller != null ? controller.StartNewGame : null);
+            // Play .. New Game start hidden: each script shows the buttons its message needs.
+            for (int i = 5; i < 10; i++)
+            {
+                board.GetChild(i).gameObject.SetActive(false);
+            }
             return Make.Prefab(root);
         }
 

@@ -64,6 +64,9 @@ namespace Example
             messages.noCoinImage = Make.Sprite("no coin");
             messages.errorImage = Make.Sprite("error");
             messages.saveImage = Make.Sprite("saved game");
+            Make.Button("Google Sign In", connect.transform, () => messages.PanelButtonClick(10));
+            CancelController pop = connect.AddComponent<CancelController>();
+            Make.Button("Close Connect", connect.transform, () => pop.CancelDialoguePop(connect));
 
             PanelUp panels = Make.Object<PanelUp>("Panel Control");
             panels.gameObject.AddComponent<AudioSource>();
@@ -89,6 +92,7 @@ namespace Example
             Make.Button("Legendary Board", menu, () => messages.PanelButtonClick(1));
             Make.Button("Challenge Friend", menu, () => messages.PanelButtonClick(2));
             Make.Button("Leaderboard", menu, () => messages.PanelButtonClick(6));
+            Make.Button("Gold Board", menu, () => messages.PanelButtonClick(5));
             SceneChange change = Make.Object<SceneChange>("SceneChange", menu);
             Make.Button("Call Board", menu, change.OnClickStartGame);
             Make.Button("Settings", menu, () => panels.PanelButtonClick(0));
@@ -102,8 +106,8 @@ namespace Example
             locks.spinnerLock = Make.Button("Spinner Lock", menu, () => messages.PanelButtonClick(8)).gameObject;
             locks.collectCoinLock = Make.Button("Coin Lock", menu, () => messages.PanelButtonClick(9)).gameObject;
             locks.proLock = Make.Button("Pro Lock", menu, () => messages.PanelButtonClick(0)).gameObject;
-            locks.fbLock = Make.Image("FB Lock", menu, "lock").gameObject;
-            locks.emailLock = Make.Image("Email Lock", menu, "lock").gameObject;
+            locks.fbLock = Make.Button("FB Lock", menu, () => messages.PanelButtonClick(3)).gameObject;
+            locks.emailLock = Make.Button("Email Lock", menu, () => messages.PanelButtonClick(3)).gameObject;
 
             // Hourly free coins.
             CollectFreeCoin coins = Make.Object<CollectFreeCoin>("CollectFreeCoin", menu);
