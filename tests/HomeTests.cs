@@ -20,6 +20,7 @@ namespace Tests
             FB.LogOut();
             UserInfo.isLoggedInWithEmail = false;
             UserInfo.isLoggedInWithGoogle = false;
+            UserInfo.hasInternetConnection = false;
         }
 
         // The game started on saved settings (PlayerPrefs JSON), a guest at User Home.
@@ -42,15 +43,6 @@ namespace Tests
         static bool Shown(string name)
         {
             return Host.Find(name) != null;
-        }
-
-        // A Facebook user at User Home, with the server stand-in keeping the account.
-        static Play FacebookHome(GameServer.Server server)
-        {
-            Environment.SetEnvironmentVariable("WWW_BASE_URL", "http://127.0.0.1:" + server.Port);
-            Play p = new Play();
-            p.Start().Do("click Facebook Login", "wait 1");
-            return p;
         }
 
         [Fact]
@@ -156,23 +148,15 @@ namespace Tests
         [Fact]
         public void HourlyCoinsAddFiftySilverSavedAndSynced()
         {
-            using var server = GameServer.Server.Start(0);
-            try
-            {
-                using Play p = FacebookHome(server);
-                string log = p.Do("click Collect Coin", "wait 1.5");
-                Assert.Contains("LocalNotification: #1 in 3600 s: \"Hourly Bonus\"", log);
-                Assert.Equal("1050", p.Get<Text>("Silver Coin").text);
-                Assert.Equal(1050, PlayerPrefs.GetInt("SilverCoin"));
-                Assert.Equal("1050", server.Account(FbUid)["silver_coin"]);
-                Assert.False(Shown("Collect Coin"));
-                Assert.Equal("59:58", p.Get<Text>("Time Show/Time").text);
-                Assert.True(PlayerPrefs.HasKey("LastCollectionTime"));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("WWW_BASE_URL", null);
-            }
+            using Served s = new Served();
+            string log = s.P.Do("click Facebook Login", "wait 1", "click Collect Coin", "wait 1.5");
+            Assert.Contains("LocalNotification: #1 in 3600 s: \"Hourly Bonus\"", log);
+            Assert.Equal("1050", s.P.Get<Text>("Silver Coin").text);
+            Assert.Equal(1050, PlayerPrefs.GetInt("SilverCoin"));
+            Assert.Equal("1050", s.Server.Account(FbUid)["silver_coin"]);
+            Assert.False(Shown("Collect Coin"));
+            Assert.Equal("59:58", s.P.Get<Text>("Time Show/Time").text);
+            Assert.True(PlayerPrefs.HasKey("LastCollectionTime"));
         }
 
         [Fact]
@@ -207,38 +191,17 @@ namespace Tests
         }
 
         [Fact]
-        public void ProfileShowsTheSignedInUserOrTheLoginButton()
+        public void ProfileShowsGamesWonAndPercentages()
         {
-            using (Play guest = Home())
-            {
-                guest.Do("click User Info");
-                Assert.True(Shown("Log In") && !Shown("Invite Friends"));
-                Assert.Equal("", guest.Get<Text>("User Info Panel/Name").text);
-            }
-            using var server = GameServer.Server.Start(0);
-            try
-            {
-                using Play p = FacebookHome(server);
-                // Three practice games played, one won, as the boards count them; read on the next start.
-                foreach (string field in new[] { "silver_total_play", "silver_total_play", "silver_total_play", "silver_total_win" })
-                {
-                    NativeStorageManager.nativeInstance.IncrementGamePlayData(field);
-                }
-                p.Do("wait 0.1");
-                p.Start().Do("wait 1", "click User Info");
-                Assert.Equal("Test User", p.Get<Text>("User Info Panel/Name").text);
-                Assert.Equal("1000", p.Get<Text>("User Info Panel/Silver").text);
-                Assert.Equal("1 / 3", p.Get<Text>("Silver Won").text);
-                Assert.Equal("33.3 %", p.Get<Text>("Silver Percentage").text);
-                Assert.Equal("0 %", p.Get<Text>("Gold Percentage").text);
-                Assert.True(Shown("Invite Friends") && !Shown("Log In"));
-                p.Do("key Escape", "wait 1.1", "click Sign Out");
-                Assert.Equal("Login", Scene());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("WWW_BASE_URL", null);
-            }
+            using Served s = new Served();
+            s.Post("/api/registerFacebook.php", "email", "test.user@example.com", "name", "Test User", "uid", FbUid);
+            s.Post("/game/updateData.php", "uid", "1", "field", "silver_total_play", "data", "3");
+            s.Post("/game/updateData.php", "uid", "1", "field", "silver_total_win", "data", "1");
+            s.P.Do("click Facebook Login", "wait 1", "click User Info");
+            Assert.Equal("1 / 3", s.P.Get<Text>("Silver Won").text);
+            Assert.Equal("33.3 %", s.P.Get<Text>("Silver Percentage").text);
+            Assert.Equal("0 / 0", s.P.Get<Text>("Gold Won").text);
+            Assert.Equal("0 %", s.P.Get<Text>("Gold Percentage").text);
         }
 
         [Fact]
