@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Example;
 using Facebook.Unity;
 using UnityEngine;
@@ -272,6 +273,72 @@ namespace Tests
             Assert.True(label.rotation == Quaternion.identity);
             p.Do("click Play Now", "wait 1.1");
             Assert.Equal(new Vector3(1.1f, 1.1f, 1f), Host.Find("Play Now").transform.localScale);
+        }
+
+        // The offline board, entered from User Home's practice board.
+        static Play Board(Play p)
+        {
+            p.Do("click Practice Board", "click Play");
+            Assert.Equal("main", Scene());
+            return p;
+        }
+
+        [Fact]
+        public void BoardSettingsPanelOpensOnceAndCloses()
+        {
+            using Play p = Board(Home());
+            p.Do("click Settings", "click Settings");
+            Assert.Single(Host.Find("Content").transform.Cast<Transform>(), t => t.name == "Settings Panel(Clone)");
+            Assert.True(Shown("Signed Out") && !Shown("Signed In"));
+            p.Do("click Close", "wait 0.5");
+            Assert.True(Host.Find("Settings Panel").transform.localPosition.y < -100f);
+            p.Do("wait 0.6", "click Settings");
+            Assert.True(Shown("Settings Panel") && Host.Find("Settings Panel").transform.localPosition.y == 0f);
+        }
+
+        [Fact]
+        public void SettingsBoardMainMenuSavesOrQuits()
+        {
+            using Play p = Board(Home());
+            p.Do("click Settings", "click Main Menu");
+            Assert.True(Shown("Settings Quit Panel") && !Shown("Settings Board"));
+            p.Do("click Settings Quit Panel/Cancel");
+            Assert.True(Shown("Settings Board") && !Shown("Settings Quit Panel"));
+            p.Do("click Main Menu", "click Settings Quit Panel/Save");
+            Assert.Equal("User Home", Scene());
+            Assert.True(PlayerPrefs.HasKey("UpDownTeamStatus") && PlayerPrefs.HasKey("BatonHolder"));
+            p.Do("click Practice Board", "click Load Game", "click Settings", "click Main Menu", "click Settings Quit Panel/Quit");
+            Assert.Equal("User Home", Scene());
+            Assert.False(PlayerPrefs.HasKey("UpDownTeamStatus"));
+        }
+
+        [Fact]
+        public void SettingsBoardShowsSignOutToASignedInUser()
+        {
+            using Served s = new Served();
+            s.P.Do("click Facebook Login", "wait 1");
+            Board(s.P).Do("click Settings");
+            Assert.True(Shown("Signed In") && !Shown("Signed Out"));
+        }
+
+        [Fact]
+        public void ScoreBoardSlidesAndTheActiveHandLights()
+        {
+            using Play p = Board(Home());
+            Transform score = Host.Find("Score Board").transform;
+            p.Do("wait 1.1");
+            Assert.Equal(-255f, score.localPosition.x, 2);
+            p.Do("click Score Out", "wait 1.1");
+            Assert.Equal(-540f, score.localPosition.x, 2);
+            Assert.True(Shown("Score In") && !Shown("Score Out"));
+            p.Do("click Score In", "wait 1.1");
+            Assert.Equal(-255f, score.localPosition.x, 2);
+
+            // The user's first move: the light sweeps its hand once in ten seconds.
+            p.Do("click Control Button", "wait 8", "click Pass", "wait 10", "click No Double", "wait 15", "click No", "wait 2");
+            Assert.InRange(p.Get<Image>("Active Hand").fillAmount, 0.19f, 0.21f);
+            p.Do("wait 8.1");
+            Assert.InRange(p.Get<Image>("Active Hand").fillAmount, 0f, 0.02f);
         }
     }
 }
