@@ -886,7 +886,7 @@ public class MultiplayerGameController : Photon.MonoBehaviour
             allPlayers[playerDown.playerID - 1].timerImageObject.SetActive(false);
             Debug.Log("Time Image is " + allPlayers[showCounterOfWhichPlayer - 1].timerImageObject.GetActive());
             Debug.Log("Stop Counting is " + stopCounting + " while pDown calling");
-            if (!stopCounting)
+            if (!stopCounting && callBoard.activeSelf)
             {
                 callBoard.SetActive(false);
                 playerDown.myCall = 15;
@@ -993,7 +993,7 @@ public class MultiplayerGameController : Photon.MonoBehaviour
         allPlayers[showCounterOfWhichPlayer - 1].timerImageObject.SetActive(false);
         if (!stopCounting)
         {
-            if (localNB == playerDown.playerID)
+            if (localNB == playerDown.playerID && callBoard.activeSelf)
             {
                 callBoard.SetActive(false);
                 playerDown.myCall = 15;
@@ -1816,7 +1816,8 @@ public class MultiplayerGameController : Photon.MonoBehaviour
 
     public void DoubleSendingMethod()
     {
-        allPlayers[whoGaveDouble - 1].doubleImage.SetActive(true);
+        if (isDoubleCalled)
+            allPlayers[whoGaveDouble - 1].doubleImage.SetActive(true);
         photonView.RPC("SendDoubleSignal", PhotonTargets.Others, isDoubleCalled, whoGaveDouble);
     }
 
