@@ -58,12 +58,12 @@ namespace Tests
             Assert.True(Host.Find("Settings Panel").transform.localPosition.y < -100f);
             p.Do("wait 0.6");
             Assert.False(Shown("Settings Panel"));
-            foreach (string panel in new[] { "Spinner", "Shop", "User Info", "Register" })
+            foreach (var (button, panel) in new[] { ("Spinner", "Spinner Panel"), ("Shop", "Shop Panel"), ("User Info", "User Info Panel"), ("Register", "Registration Panel") })
             {
-                p.Do("click " + panel);
-                Assert.True(Shown(panel + " Panel") || Shown("Registration Panel"), panel);
+                p.Do("click " + button);
+                Assert.True(Shown(panel), panel);
                 p.Do("key Escape", "wait 1.1");
-                Assert.False(Shown(panel + " Panel") || Shown("Registration Panel"), panel);
+                Assert.False(Shown(panel), panel);
             }
         }
 
