@@ -19,6 +19,11 @@ namespace Tests
         {
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
             Environment.SetEnvironmentVariable("RANDOM_SEED", seed);
+            // No server unless a test starts one: the game's requests go to a closed loopback port.
+            if (Environment.GetEnvironmentVariable("WWW_BASE_URL") == null)
+            {
+                Environment.SetEnvironmentVariable("WWW_BASE_URL", "http://127.0.0.1:9");
+            }
             EngineHost.Log = line => Output.AppendLine(line);
         }
 
@@ -49,6 +54,7 @@ namespace Tests
         public void Dispose()
         {
             EngineHost.Log = Console.WriteLine;
+            Environment.SetEnvironmentVariable("WWW_BASE_URL", null);
             File.Delete(prefs);
         }
     }
