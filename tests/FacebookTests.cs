@@ -69,8 +69,8 @@ namespace Tests
             Assert.Equal("Test User", s.P.Get<Text>("User Info Panel/Name").text);
             Assert.Equal("1000", s.P.Get<Text>("User Info Panel/Silver").text);
             Assert.NotNull(s.P.Get<Image>("User Info Panel/Picture").sprite);
-            Assert.NotNull(Host.Find("Invite Friends"));
             Assert.Null(Host.Find("Log In"));
+            Assert.Contains("FB.AppRequest: \"Invite Friends\"", s.P.Do("click Invite Friends"));
         }
 
         [Fact]

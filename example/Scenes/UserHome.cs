@@ -131,6 +131,7 @@ namespace Example
             share.shareBtn = Make.Button("Share", menu, share.ShareGameResultWithFriends).gameObject;
             share.inviteBtn = Make.Button("Invite", menu, share.InviteFriends).gameObject;
             Make.Button("Share Prize", menu, share.SharePrizeWithFriends);
+            panels.userInfoPanel.GetComponent<ProfileData>().inviteBtn.GetComponent<Button>().onClick.AddListener(share.InviteFriends);
 
             AnimatingObject hover = Make.Object<AnimatingObject>("AnimatingObject", menu);
             hover.go = Make.Button("Play Now", menu, hover.AnimateButton).gameObject;
