@@ -7,6 +7,11 @@ namespace Example
     {
         public static void Main()
         {
+            // The game's server runs here only as the stand-in: its requests go to this machine.
+            if (Environment.GetEnvironmentVariable("WWW_BASE_URL") == null)
+            {
+                Environment.SetEnvironmentVariable("WWW_BASE_URL", "http://127.0.0.1:5080");
+            }
             Host.Start();
             string line;
             while ((line = Console.ReadLine()) != null)
