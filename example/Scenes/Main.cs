@@ -28,17 +28,7 @@ namespace Example
             game.seventhCardSound = Sound("seventh card");
             animate.dealCardSound = Sound("deal");
 
-            // The deck: 32 card prefabs in card-id order, named and tagged by card, and their faces.
-            game.cardPrefabs = new List<GameObject>();
-            ui.cardImage = new List<Sprite>();
-            for (int id = 1; id <= 32; id++)
-            {
-                string name = CardVariables.CardMapReverse[id];
-                GameObject card = Make.Object(name, null, name);
-                card.AddComponent<CardController>();
-                game.cardPrefabs.Add(Make.Prefab(card));
-                ui.cardImage.Add(Make.Sprite(name));
-            }
+            game.cardPrefabs = Deck<CardController>(ui);
             animate.dummyCard = Make.Prefab(Make.Object("Card1"));
             game.particleEffect = Make.Prefab(Make.Object("Trump Effect"));
             game.particleEffectWin = Make.Prefab(Make.Object("Win Effect"));
@@ -56,33 +46,13 @@ namespace Example
             Transform canvas = Make.Object("Canvas").transform;
             Transform content = Make.Object("Content", canvas).transform;
             ui.contentPanel = content;
-            GameObject informer = Make.Object("Informer Panel");
-            Make.Image("Frame", informer.transform);
-            Make.Text("Message", informer.transform);
-            ui.informerPanel = Make.Prefab(informer);
+            InformerPanel(ui);
             ui.PlayerImage = Make.Image("Player Picture", canvas);
             game.controlButton = Make.Button("Control Button", canvas).gameObject;
             game.controlButtonText = Make.Text("Text", game.controlButton.transform);
             game.controlButton.SetActive(false);
 
-            // The score board that slides in and out: bid, points, and the teams' status marks.
-            UIAnimationController slide = Make.Object<UIAnimationController>("UIAnimationController");
-            Transform score = Make.Object("Score Board", canvas).transform;
-            slide.gameState = score.gameObject;
-            slide.inBtn = Make.Button("Score In", canvas, slide.ScoreBoardSliderIn).gameObject;
-            slide.outBtn = Make.Button("Score Out", canvas, slide.ScoreBoardSliderOut).gameObject;
-            ui.HighestBidderName = Make.Text("Bidder", score);
-            ui.HighestBid = Make.Text("Bid", score);
-            ui.UpDownTeamPointText = Make.Text("Team Points", score, "0");
-            ui.LeftRightTeamPointText = Make.Text("Opponent Points", score, "0");
-            ui.teamRed = Make.Sprite("team red");
-            ui.teamBlack = Make.Sprite("team black");
-            ui.opponentRed = Make.Sprite("opponent red");
-            ui.opponentBlack = Make.Sprite("opponent black");
-            ui.teamStatusImage = Make.Image("Team Status", score, "team red");
-            ui.opponentStatusImage = Make.Image("Opponent Status", score, "opponent red");
-            ui.teamScoreCards = Marks("Team Score ", score);
-            ui.opponentScoreCards = Marks("Opponent Score ", score);
+            UIAnimationController slide = ScoreBoard(ui, canvas, "0");
 
             // The seats: Down is the user, the others are bots; each with its status and double marks.
             PlayerController[] seats = new PlayerController[4];
@@ -238,55 +208,8 @@ namespace Example
             MainGameSettings settings = Make.Object<MainGameSettings>("MainGameSettings");
             settings.gameObject.AddComponent<AudioSource>().clip = Sound("button");
             settings.contentPanel = content;
-            settings.panel = SettingsBoard();
+            settings.panel = BoardSettingsPanel();
             Make.Button("Settings", canvas, settings.ClickPanel);
-
-            // Blank placeholders for sounds.
-            AudioClip Sound(string name)
-            {
-                return new AudioClip { name = name };
-            }
-
-            // Status marks 0..5 of a team; 0 shows at the start.
-            List<GameObject> Marks(string prefix, Transform parent)
-            {
-                List<GameObject> marks = new List<GameObject>();
-                for (int i = 0; i < 6; i++)
-                {
-                    marks.Add(Make.Image(prefix + i, parent, "score " + i).gameObject);
-                    marks[i].SetActive(i == 0);
-                }
-                return marks;
-            }
-
-            GameObject Ask(string name, Transform parent)
-            {
-                GameObject panel = Make.Object(name, parent);
-                Make.Object("Board", panel.transform);
-                panel.SetActive(false);
-                return panel;
-            }
-
-            // The settings panel prefab: child 0 the settings, child 1 Close (wired by MainGameSettings),
-            // then the quit question SettingsBoardController switches to.
-            GameObject SettingsBoard()
-            {
-                GameObject root = Make.Object("Settings Panel");
-                SettingsBoardController sb = root.AddComponent<SettingsBoardController>();
-                sb.settingsPanel = Make.Object("Settings Board", root.transform);
-                Make.Button("Close", root.transform);
-                sb.quitGamePanel = Make.Object("Settings Quit Panel", root.transform);
-                Make.Button("Save", sb.quitGamePanel.transform, sb.SaveAndExit);
-                Make.Button("Quit", sb.quitGamePanel.transform, sb.GameExit);
-                Make.Button("Cancel", sb.quitGamePanel.transform, sb.HideQuitPanel);
-                sb.quitGamePanel.SetActive(false);
-                sb.onlineQuitPanel = Make.Object("Online Quit Panel", root.transform);
-                sb.onlineQuitPanel.SetActive(false);
-                Make.Button("Main Menu", sb.settingsPanel.transform, sb.MainMenuClicked);
-                sb.signInBtn = Make.Object("Signed Out", sb.settingsPanel.transform);
-                sb.signOutBtn = Make.Object("Signed In", sb.settingsPanel.transform);
-                return Make.Prefab(root);
-            }
         }
     }
 }

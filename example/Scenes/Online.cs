@@ -25,26 +25,16 @@ namespace Example
             game.opponentImage = Make.Sprite("opponent");
             game.enabledButtonImage = Make.Sprite("button");
             game.diabledButtonImage = Make.Sprite("button disabled");
-            game.cleanBoardSound = Clip("clean board");
-            game.showTrumpSound = Clip("show trump");
-            game.winningApplause = Clip("applause");
-            game.loseSound = Clip("lose");
-            game.teamMarriageSound = Clip("team marriage");
-            game.oppoMarriageSound = Clip("opponent marriage");
-            game.seventhCardSound = Clip("seventh card");
-            animate.dealCardSound = Clip("deal");
+            game.cleanBoardSound = Sound("clean board");
+            game.showTrumpSound = Sound("show trump");
+            game.winningApplause = Sound("applause");
+            game.loseSound = Sound("lose");
+            game.teamMarriageSound = Sound("team marriage");
+            game.oppoMarriageSound = Sound("opponent marriage");
+            game.seventhCardSound = Sound("seventh card");
+            animate.dealCardSound = Sound("deal");
 
-            // The deck: 32 card prefabs in card-id order, each tagged with its name, and their faces.
-            game.cardPrefabs = new List<GameObject>();
-            ui.cardImage = new List<Sprite>();
-            for (int id = 1; id <= 32; id++)
-            {
-                string name = CardVariables.CardMapReverse[id];
-                GameObject card = Make.Object(name, null, name);
-                card.AddComponent<MultiplayerCardController>();
-                game.cardPrefabs.Add(Make.Prefab(card));
-                ui.cardImage.Add(Make.Sprite(name));
-            }
+            game.cardPrefabs = Deck<MultiplayerCardController>(ui);
             animate.dummyCard = Make.Prefab(Make.Object("Card1"));
             game.particleEffect = Make.Prefab(Make.Object("Trump Effect"));
 
@@ -61,10 +51,7 @@ namespace Example
             Transform content = Make.Object("Content", canvas).transform;
             ui.contentPanel = content;
             xp.contentPanel = content;
-            GameObject informer = Make.Object("Informer Panel");
-            Make.Image("Frame", informer.transform);
-            Make.Text("Message", informer.transform);
-            ui.informerPanel = Make.Prefab(informer);
+            InformerPanel(ui);
             GameObject xpLabel = Make.Object("XP Label");
             Make.Text("XP Text", xpLabel.transform);
             xp.xpPrefab = Make.Prefab(xpLabel);
@@ -78,24 +65,7 @@ namespace Example
             game.controlButton = Make.Button("Control Button", canvas).gameObject;
             game.controlButtonText = Make.Text("Text", game.controlButton.transform);
 
-            // The score board that slides in and out.
-            UIAnimationController slider = Make.Object<UIAnimationController>("UIAnimationController");
-            Transform score = Make.Object("Score Board", canvas).transform;
-            slider.gameState = score.gameObject;
-            slider.inBtn = Make.Button("Score In", canvas, slider.ScoreBoardSliderIn).gameObject;
-            slider.outBtn = Make.Button("Score Out", canvas, slider.ScoreBoardSliderOut).gameObject;
-            ui.HighestBidderName = Make.Text("Bidder", score);
-            ui.HighestBid = Make.Text("Bid", score);
-            ui.UpDownTeamPointText = Make.Text("Team Points", score);
-            ui.LeftRightTeamPointText = Make.Text("Opponent Points", score);
-            ui.teamRed = Make.Sprite("team red");
-            ui.teamBlack = Make.Sprite("team black");
-            ui.opponentRed = Make.Sprite("opponent red");
-            ui.opponentBlack = Make.Sprite("opponent black");
-            ui.teamStatusImage = Make.Image("Team Status", score, "team red");
-            ui.opponentStatusImage = Make.Image("Opponent Status", score, "opponent red");
-            ui.teamScoreCards = ScoreCards("Team Score ", score);
-            ui.opponentScoreCards = ScoreCards("Opponent Score ", score);
+            UIAnimationController slider = ScoreBoard(ui, canvas, "");
 
             // The seats: Down is the user, the other three play by the code's AI here.
             MultiplayerPlayerController[] seats = new MultiplayerPlayerController[4];
@@ -130,7 +100,7 @@ namespace Example
                 }
             }
             seats[0].gameObject.AddComponent<AudioSource>();
-            seats[0].turnAlertSound = Clip("turn alert");
+            seats[0].turnAlertSound = Sound("turn alert");
             seats[0].activeHandLight = Make.Object("Down Hand Light", canvas);
             seats[0].activeHandLight.SetActive(false);
             game.playerDown = seats[0];
@@ -194,17 +164,17 @@ namespace Example
             game.triumphSelector.SetActive(false);
 
             // The panels that ask (child 0 is the board UIAnimationController scales in).
-            game.setDoublePrefab = AskPanel("Double Panel", canvas);
+            game.setDoublePrefab = Ask("Double Panel", canvas);
             Transform board = game.setDoublePrefab.transform.GetChild(0);
             game.showWhoWonTheCall = Make.Text("Double Question", board);
             Make.Button("Double", board, game.SetUserDouble);
             Make.Button("No Double", board, game.HideDoublePanel);
-            game.setReDoublePrefab = AskPanel("Redouble Panel", canvas);
+            game.setReDoublePrefab = Ask("Redouble Panel", canvas);
             board = game.setReDoublePrefab.transform.GetChild(0);
             game.showWhoGaveDouble = Make.Text("Redouble Question", board);
             Make.Button("Redouble", board, game.SetUserReDouble);
             Make.Button("No Redouble", board, game.HideReDoublePanel);
-            game.singlePlayPrefab = AskPanel("Single Hand Panel", canvas);
+            game.singlePlayPrefab = Ask("Single Hand Panel", canvas);
             board = game.singlePlayPrefab.transform.GetChild(0);
             Make.Text("Single Hand Question", board, "Do you want to play single hand?");
             Button yes = Make.Button("Yes", board);
@@ -256,52 +226,6 @@ namespace Example
             settings.contentPanel = content;
             settings.panel = BoardSettingsPanel();
             Make.Button("Settings", canvas, settings.ClickPanel);
-        }
-
-        static AudioClip Clip(string name)
-        {
-            return new AudioClip { name = name };
-        }
-
-        // Score marks 0..5 of a team; 0 shows at the start.
-        static List<GameObject> ScoreCards(string prefix, Transform parent)
-        {
-            List<GameObject> cards = new List<GameObject>();
-            for (int i = 0; i < 6; i++)
-            {
-                cards.Add(Make.Image(prefix + i, parent, "score " + i).gameObject);
-                cards[i].SetActive(i == 0);
-            }
-            return cards;
-        }
-
-        static GameObject AskPanel(string name, Transform parent)
-        {
-            GameObject panel = Make.Object(name, parent);
-            Make.Object("Board", panel.transform);
-            panel.SetActive(false);
-            return panel;
-        }
-
-        // The board's settings panel prefab: child 0 the settings, child 1 its Close button (wired by
-        // MainGameSettings), then the quit questions SettingsBoardController switches to.
-        static GameObject BoardSettingsPanel()
-        {
-            GameObject root = Make.Object("Board Settings Panel");
-            SettingsBoardController controller = root.AddComponent<SettingsBoardController>();
-            controller.settingsPanel = Make.Object("Settings Board", root.transform);
-            Make.Button("Close", root.transform);
-            controller.quitGamePanel = Make.Object("Offline Quit Panel", root.transform);
-            controller.quitGamePanel.SetActive(false);
-            controller.onlineQuitPanel = Make.Object("Online Quit Panel", root.transform);
-            Make.Button("Leave Game", controller.onlineQuitPanel.transform, controller.GameExit);
-            Make.Button("Stay In Game", controller.onlineQuitPanel.transform, controller.HideQuitPanel);
-            controller.onlineQuitPanel.SetActive(false);
-            Transform board = controller.settingsPanel.transform;
-            Make.Button("Main Menu", board, controller.MainMenuClicked);
-            controller.signInBtn = Make.Object("Signed Out", board);
-            controller.signOutBtn = Make.Object("Signed In", board);
-            return Make.Prefab(root);
         }
 
         // The lobby: connects, then finds an opponent (or plays alone) and loads "mainGameOnline".
