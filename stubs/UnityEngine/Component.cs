@@ -65,19 +65,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool isEnabled = true;
-
-        public bool enabled
-        {
-            get { return isEnabled; }
-            set
-            {
-                if (value != isEnabled)
-                {
-                    isEnabled = value;
-                    EngineHost.EnabledChanged(this);
-                }
-            }
-        }
+        public bool enabled { get; set; } = true;
     }
 }

@@ -118,7 +118,6 @@ namespace UnityEngine
             CallAll("Update");
             RunCoroutines();
             RunInvokes();
-            CallAll("LateUpdate");
             RunDestroys();
             if (pendingLoad != null)
             {
@@ -256,7 +255,7 @@ namespace UnityEngine
             behaviours.Add(mb);
         }
 
-        // Awake and OnEnable for the components of an object (and its children) that has come alive.
+        // Awake for the components of an object (and its children) that has come alive.
         internal static void Awaken(GameObject go)
         {
             if (building || !go.activeInHierarchy)
@@ -287,11 +286,6 @@ namespace UnityEngine
                 mb.awoken = true;
                 Message(mb, "Awake");
             }
-            if (mb.enabled && !mb.onEnableCalled && !mb.destroyed && mb.gameObject.activeInHierarchy)
-            {
-                mb.onEnableCalled = true;
-                Message(mb, "OnEnable");
-            }
         }
 
         internal static void Deactivated(GameObject go)
@@ -302,35 +296,11 @@ namespace UnityEngine
                 if (mb != null)
                 {
                     StopCoroutines(mb, null, null);
-                    if (mb.onEnableCalled)
-                    {
-                        mb.onEnableCalled = false;
-                        Message(mb, "OnDisable");
-                    }
                 }
             }
             foreach (Transform child in go.transform)
             {
                 Deactivated(child.gameObject);
-            }
-        }
-
-        internal static void EnabledChanged(Behaviour b)
-        {
-            MonoBehaviour mb = b as MonoBehaviour;
-            if (mb == null || !mb.awoken || !mb.gameObject.activeInHierarchy)
-            {
-                return;
-            }
-            if (mb.enabled && !mb.onEnableCalled)
-            {
-                mb.onEnableCalled = true;
-                Message(mb, "OnEnable");
-            }
-            else if (!mb.enabled && mb.onEnableCalled)
-            {
-                mb.onEnableCalled = false;
-                Message(mb, "OnDisable");
             }
         }
 
@@ -389,15 +359,6 @@ namespace UnityEngine
             MonoBehaviour mb = obj as MonoBehaviour;
             if (mb != null)
             {
-                if (mb.onEnableCalled)
-                {
-                    mb.onEnableCalled = false;
-                    Message(mb, "OnDisable");
-                }
-                if (mb.awoken)
-                {
-                    Message(mb, "OnDestroy");
-                }
                 StopCoroutines(mb, null, null);
                 CancelInvoke(mb, null);
                 behaviours.Remove(mb);

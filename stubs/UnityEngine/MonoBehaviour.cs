@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         [EngineState] internal bool awoken;
         [EngineState] internal bool started;
-        [EngineState] internal bool onEnableCalled;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
