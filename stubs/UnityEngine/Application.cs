@@ -32,11 +32,6 @@ namespace UnityEngine
             EngineHost.Log(Text(message));
         }
 
-        public static void LogWarning(object message)
-        {
-            EngineHost.Log("Warning: " + Text(message));
-        }
-
         public static void LogError(object message)
         {
             EngineHost.Log("Error: " + Text(message));

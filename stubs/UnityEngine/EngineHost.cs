@@ -225,11 +225,6 @@ namespace UnityEngine
             roots.Remove(go);
         }
 
-        internal static int RootIndex(GameObject go)
-        {
-            return roots.IndexOf(go);
-        }
-
         // Every object of the scene, active or not, parents before children, in hierarchy order.
         internal static IEnumerable<GameObject> SceneObjects()
         {
@@ -295,7 +290,7 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb != null)
                 {
-                    StopCoroutines(mb, null, null);
+                    StopCoroutines(mb);
                 }
             }
             foreach (Transform child in go.transform)
@@ -359,7 +354,7 @@ namespace UnityEngine
             MonoBehaviour mb = obj as MonoBehaviour;
             if (mb != null)
             {
-                StopCoroutines(mb, null, null);
+                StopCoroutines(mb);
                 CancelInvoke(mb, null);
                 behaviours.Remove(mb);
             }
@@ -507,11 +502,11 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine co, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (c.owner == (object)owner && (co == null || c == co) && (routine == null || c.routine == routine))
+                if (c.owner == (object)owner)
                 {
                     c.done = true;
                     coroutines.Remove(c);

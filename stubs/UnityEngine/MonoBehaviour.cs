@@ -25,19 +25,9 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            EngineHost.StopCoroutines(this, routine, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineHost.StopCoroutines(this, null, routine);
-        }
-
         public void StopAllCoroutines()
         {
-            EngineHost.StopCoroutines(this, null, null);
+            EngineHost.StopCoroutines(this);
         }
 
         public void Invoke(string methodName, float time)

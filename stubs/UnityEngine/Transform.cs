@@ -106,20 +106,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentTransform == null ? EngineHost.RootIndex(gameObject) : parentTransform.children.IndexOf(this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            if (parentTransform != null)
-            {
-                parentTransform.children.Remove(this);
-                parentTransform.children.Add(this);
-            }
-        }
-
         internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 q = localPosition + localRotation * Vector3.Scale(localScale, p);
