@@ -62,10 +62,10 @@ namespace Example
             {
                 // A name may hold spaces: the longest start of the line that names an object.
                 int cut = arg.Length;
-                while ((cut = arg.LastIndexOf(' ', cut - 1)) > 0 && Find(arg.Substring(0, cut)) == null)
+                while (Find(arg.Substring(0, cut)) == null && (cut = arg.LastIndexOf(' ', cut - 1)) > 0)
                 {
                 }
-                rest = cut > 0 ? arg.Substring(cut + 1) : "";
+                rest = cut > 0 && cut < arg.Length ? arg.Substring(cut + 1) : "";
                 arg = cut > 0 ? arg.Substring(0, cut) : arg;
             }
             GameObject go = Find(arg);
@@ -80,6 +80,11 @@ namespace Example
                     Click(go);
                     break;
                 case "type":
+                    if (go.GetComponent<UnityEngine.UI.InputField>() == null)
+                    {
+                        EngineHost.Log(go.name + " can't be typed into");
+                        return true;
+                    }
                     go.GetComponent<UnityEngine.UI.InputField>().text = rest;
                     break;
                 case "set":
@@ -87,9 +92,14 @@ namespace Example
                     {
                         go.GetComponent<Toggle>().isOn = bool.Parse(rest);
                     }
-                    else
+                    else if (go.GetComponent<Slider>() != null)
                     {
                         go.GetComponent<Slider>().value = float.Parse(rest, CultureInfo.InvariantCulture);
+                    }
+                    else
+                    {
+                        EngineHost.Log(go.name + " can't be set");
+                        return true;
                     }
                     break;
                 case "tap":

@@ -35,7 +35,7 @@ namespace Tests
             Turn(p, "Player1", "Player2");
         }
 
-        // Calls typed one after another on a new board (an empty entry is a call with the field left empty).
+        // Calls typed one after another on a new board (an empty entry empties the field before its call).
         [Theory]
         [InlineData("", "Player2", "Player1")]
         [InlineData("15", "Player1", "Invalid")]
@@ -47,7 +47,7 @@ namespace Tests
             using Play p = Game();
             foreach (string call in calls.Split(' '))
             {
-                p.Do(call.Length > 0 ? "type Call Input " + call : "", "click Call");
+                p.Do("type Call Input " + call, "click Call");
             }
             Turn(p, current, last);
         }

@@ -263,6 +263,23 @@ namespace Tests
             Assert.Equal("User Home", SceneManager.GetActiveScene().name);
         }
 
+        // A deal, then your turn in the second trick after RIGHT, the bidder with the given trump, led.
+        static GameController YourTurnAfterRight(Play p, string cards, string led, string trump)
+        {
+            Deal(p, cards);
+            p.Do("wait 2");
+            GameController g = Board;
+            g.globalMoveCounter = 2;
+            g.winnerOfLastHand = 2;
+            g.PreviousHandCards[1] = CardVariables.CardMap[led];
+            g.highestBidderID = 2;
+            g.triumphCardName = trump;
+            g.playerDown.isMyTurn = true;
+            g.triumphButton.SetActive(true);
+            typeof(GameController).GetField("whichPlayerTurn", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(g, 3);
+            return g;
+        }
+
         // Your tap on a card when RIGHT led: the led suit if you hold it; after you showed the trump
         // (only possible without the led suit), a trump if you hold one.
         [Theory]
@@ -275,17 +292,7 @@ namespace Tests
         public void YourCardMustFollowTheLedSuitOrTheShownTrump(string led, string commands, string refusal)
         {
             using Play p = Practice();
-            Deal(p, "HQ H7 C7 S9");
-            p.Do("wait 2");
-            GameController g = Board;
-            g.globalMoveCounter = 2;
-            g.winnerOfLastHand = 2;
-            g.PreviousHandCards[1] = CardVariables.CardMap[led];
-            g.highestBidderID = 2;
-            g.triumphCardName = "H";
-            g.playerDown.isMyTurn = true;
-            g.triumphButton.SetActive(true);
-            typeof(GameController).GetField("whichPlayerTurn", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(g, 3);
+            GameController g = YourTurnAfterRight(p, "HQ H7 C7 S9", led, "H");
             p.Do(commands.Split('|'));
             string card = commands.Split(' ').Last();
             Assert.Equal(commands.StartsWith("click") && led == "D7", Host.Find("Trump H") != null);
@@ -304,6 +311,22 @@ namespace Tests
                     Assert.Equal(refusal, Shown(p, "Informer Panel/Message"));
                 }
             }
+        }
+
+        // Your trump show finds that you and UP hold no Diamond: your turn stops under the abort panel,
+        // and Abort clears the round for the next deal.
+        [Fact]
+        public void AShownTrumpTheOpponentsLackStopsYourTurnForTheAbort()
+        {
+            using Play p = Practice();
+            GameController g = YourTurnAfterRight(p, "S9 S7 S8 SQ D7 D8 DQ DK H9 H7 H8 HQ D10 DA D9 DJ", "D7", "D");
+            p.Do("click Show Trump", "tap S7", "wait 2");
+            Assert.Equal("Your team has no trump in all cards. The round should be aborted.", Shown(p, "Invalid Deal Message"));
+            Assert.Contains("S7", Hand());
+            Assert.False(g.playerDown.isMyTurn);
+            p.Do("click Abort", "wait 2", "click Control Button", "wait 3");
+            Assert.Equal(4, Hand().Length);
+            Assert.DoesNotContain("Exception", p.Output.ToString());
         }
 
         // Leaving mid-game: saved (Escape or the settings' Main Menu, then Save) the scores and the next

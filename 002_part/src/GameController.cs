@@ -1231,9 +1231,9 @@ public class GameController : MonoBehaviour {
 
             // After a 7th-card trump, the opponent-trump check runs from Hide7thTriumphPanel once
             // the panel is closed.
-            if (!is7thCardTriumph)
+            if (!is7thCardTriumph && !IsOpponentGotAnyTriumph())
             {
-                IsOpponentGotAnyTriumph();
+                playerDown.isMyTurn = false;
             }
         }
     }

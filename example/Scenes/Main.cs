@@ -79,6 +79,7 @@ namespace Example
             seats[0].gameObject.AddComponent<AudioSource>();
             seats[0].turnAlertSound = Sound("turn alert");
             seats[0].timer = Make.Image("Timer", seats[0].myStatus.transform, "timer");
+            seats[0].timer.fillAmount = 0f;
             ActiveHandController hand = Make.Object<ActiveHandController>("Active Hand", seats[0].myStatus.transform);
             hand.hover = hand.gameObject.AddComponent<Image>();
             animate.pDown = seats[0].gameObject;
