@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Example;
 using UnityEngine;
@@ -397,6 +398,23 @@ namespace Tests
             Assert.Equal(-4, Game.upDownTeamStatus);
         }
 
+        // The bidder, a bot holding three Jacks, redoubles your double: the redouble mark shows, no
+        // count-down runs out after it, and the round moves the status by four.
+        [Fact]
+        public void ABotRedoublesYourDouble()
+        {
+            using Play p = Board("5");
+            Play(p, 120, () => Shown("Double Panel"), "Pass");
+            MultiplayerPlayerController bidder = Game.allPlayers[Game.highestBidderID - 1];
+            typeof(MultiplayerPlayerController).GetField("iShouldGiveReDouble", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bidder, true);
+            string log = p.Do("click Double", "wait 8");
+            Assert.True(Game.isReDoubleCalled);
+            Assert.True(bidder.reDoubleImage.activeSelf);
+            Assert.DoesNotContain("Stopping Count Down", log.Substring(log.IndexOf("Checking for Re-Double")));
+            Play(p, 200, () => Shown("Round Result"));
+            Assert.Equal(4, Math.Abs(Game.leftRightTeamStatus));
+        }
+
         [Fact]
         public void SeventhCardAsTrump()
         {
@@ -529,7 +547,7 @@ namespace Tests
         [Fact]
         public void DrawAfterTwentyMinutesPaysBackFifty()
         {
-            using Served s = Served("4");
+            using Served s = Served("30");
             Play(s.P, 1500, () => Shown("Back To Main Menu") || Shown("Game Won Panel") || Shown("Game Lost Panel"), "Pass", "S", "Double", "Redouble", "No");
             // The round running at 20 minutes is played out; the next one is not dealt.
             Assert.Equal("Time remaining \n0 m 0 s", s.P.Get<Text>("Game Duration").text);

@@ -1852,7 +1852,7 @@ public class MultiplayerPlayerController : MonoBehaviour {
 			}
 			else if (!isNetworkPlayer)
 			{
-				AnalyzeCardAndSetReDouble();
+				StartCoroutine(AnalyzeCardAndSetReDouble());
 			}
 		}
 	}
@@ -1981,11 +1981,14 @@ public class MultiplayerPlayerController : MonoBehaviour {
 		MGC.stopCounting = true;
 	}
 
-	void AnalyzeCardAndSetReDouble()
+	IEnumerator AnalyzeCardAndSetReDouble()
 	{
+		yield return new WaitForSeconds(Random.Range(1f, 2f));
 		MGC.isReDoubleCalled = iShouldGiveReDouble;
 		if (MGC.isReDoubleCalled)
 			StartCoroutine(GUIC.ShowMessage(CardVariables.playerName[playerID] + " has given Re-Double"));
+		MGC.ReDoubleSendingMethod();
+		MGC.stopCounting = true;
 	}
 
 }
