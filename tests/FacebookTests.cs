@@ -1,3 +1,4 @@
+using System;
 using Example;
 using Facebook.Unity;
 using UnityEngine;
@@ -31,9 +32,13 @@ namespace Tests
             using Served s = LoggedIn();
             Assert.True(FB.IsLoggedIn);
             Assert.Equal("User Home", s.Scene);
-            // Already logged in: the next start goes straight to User Home.
-            s.P.Start();
+            // The login is kept: the next start goes straight to User Home, that user's name and silver.
+            Assert.DoesNotContain("Facebook Logged In", s.P.Output.ToString());
+            s.P.Start().Do("wait 1");
+            Assert.Contains("Facebook Logged In", s.P.Output.ToString());
             Assert.Equal("User Home", s.Scene);
+            Assert.Equal("Test User", s.P.Get<Text>("User Name").text);
+            Assert.Equal("1000", s.P.Get<Text>("Silver Coin").text);
         }
 
         [Fact]
@@ -59,6 +64,21 @@ namespace Tests
             Assert.Equal("4000", s.P.Get<Text>("Silver Coin").text);
             Assert.Equal(4000, PlayerPrefs.GetInt(NativeStorageManager.SilverCoin));
             Assert.Equal("4000", s.Server.Account(Uid)["silver_coin"]);
+        }
+
+        // A Facebook user whose e-mail an e-mail account holds gets an account of its own.
+        [Fact]
+        public void FacebookLoginWithTheEmailOfAnEmailAccount()
+        {
+            using Served s = new Served();
+            s.LogIn();
+            s.P.Do("click Sign Out");
+            Environment.SetEnvironmentVariable("FB_USER_EMAIL", "ann@example.com");
+            s.P.Do("click Facebook Login", "wait 1");
+            Environment.SetEnvironmentVariable("FB_USER_EMAIL", null);
+            Assert.Equal("1", s.P.Get<Text>("Level").text);
+            Assert.Equal("facebook", s.Server.Account(Uid)["account_type"]);
+            Assert.Equal("1000", s.Server.Account(Uid)["silver_coin"]);
         }
 
         [Fact]

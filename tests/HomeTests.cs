@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Example;
-using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,7 +17,6 @@ namespace Tests
         public HomeTests()
         {
             // A sign-in of an earlier test would carry over, as a phone keeps it.
-            FB.LogOut();
             UserInfo.isLoggedInWithEmail = false;
             UserInfo.isLoggedInWithGoogle = false;
             UserInfo.hasInternetConnection = false;

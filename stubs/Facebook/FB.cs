@@ -1,8 +1,12 @@
 // Stands in for the Facebook SDK for Unity (Facebook.Unity.FB), a sign-in service that cannot be
 // reached here: one stand-in user (settings FB_USER_ID, FB_USER_NAME, FB_USER_EMAIL) logs in at
-// once, the Graph API answers that user's own fields and blank pictures, and sharing succeeds.
+// once, the Graph API answers that user's own fields and blank pictures, and sharing succeeds. The
+// login is kept between starts, as the device keeps it: a file beside PLAYERPREFS_FILE holds the
+// granted permissions until LogOut.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -20,11 +24,12 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        private static List<string> permissions = new List<string>();
-
         public static bool IsInitialized { get; private set; }
 
-        public static bool IsLoggedIn { get; private set; }
+        public static bool IsLoggedIn
+        {
+            get { return File.Exists(LoginFile); }
+        }
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
         {
@@ -42,22 +47,21 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
-            FB.permissions = new List<string> { "public_profile" };
+            List<string> granted = new List<string> { "public_profile" };
             if (permissions != null)
             {
-                FB.permissions.AddRange(permissions);
+                granted.AddRange(permissions);
             }
-            IsLoggedIn = true;
+            File.WriteAllText(LoginFile, string.Join(",", granted));
             if (callback != null)
             {
-                callback(new Result(null, new Dictionary<string, object> { { "user_id", UserId }, { "granted_permissions", string.Join(",", FB.permissions) } }, null));
+                callback(new Result(null, new Dictionary<string, object> { { "user_id", UserId }, { "granted_permissions", string.Join(",", granted) } }, null));
             }
         }
 
         public static void LogOut()
         {
-            IsLoggedIn = false;
-            permissions.Clear();
+            File.Delete(LoginFile);
         }
 
         // Graph API: "<id>?fields=..." for the logged-in user (id, name, email with the email
@@ -88,6 +92,11 @@ namespace Facebook.Unity
         private static string UserId
         {
             get { return Setting("FB_USER_ID", "100000000000001"); }
+        }
+
+        private static string LoginFile
+        {
+            get { return Setting("PLAYERPREFS_FILE", "PlayerPrefs.json") + ".facebook"; }
         }
 
         private static string Setting(string name, string otherwise)
@@ -139,7 +148,7 @@ namespace Facebook.Unity
                 }
                 else if (field == "email")
                 {
-                    if (permissions.Contains("email"))
+                    if (File.ReadAllText(LoginFile).Split(',').Contains("email"))
                     {
                         answer["email"] = Setting("FB_USER_EMAIL", "test.user@example.com");
                     }

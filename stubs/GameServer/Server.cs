@@ -126,8 +126,8 @@ namespace GameServer
             string email = form["email"], uid = form["uid"];
             if (file.StartsWith("register", StringComparison.OrdinalIgnoreCase))
             {
-                if (accounts.Any(a => (!string.IsNullOrEmpty(email) && a.Email == email)
-                    || (!string.IsNullOrEmpty(uid) && a.Uid == uid)))
+                // A Facebook or Google register is known by its uid, as its login is.
+                if (accounts.Any(a => !string.IsNullOrEmpty(uid) ? a.Uid == uid : !string.IsNullOrEmpty(email) && a.Email == email))
                 {
                     return "EMAIL_EXISTS";
                 }
