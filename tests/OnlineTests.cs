@@ -398,8 +398,8 @@ namespace Tests
             Assert.Equal(-4, Game.upDownTeamStatus);
         }
 
-        // The bidder, a bot holding three Jacks, redoubles your double: the redouble mark shows, no
-        // count-down runs out after it, and the round moves the status by four.
+        // The bidder bot redoubles your double (its decision set, as three Jacks set it): the redouble mark
+        // shows, no count-down runs out after it, and the round moves the status by four.
         [Fact]
         public void ABotRedoublesYourDouble()
         {

@@ -96,7 +96,7 @@ namespace Facebook.Unity
 
         private static string LoginFile
         {
-            get { return Setting("PLAYERPREFS_FILE", "PlayerPrefs.json") + ".facebook"; }
+            get { return PlayerPrefs.path + ".facebook"; }
         }
 
         private static string Setting(string name, string otherwise)

@@ -16,7 +16,8 @@ namespace UnityEngine
         }
 
         static Store store;
-        static string path;
+        // The file, read again by Load at each engine start; the Facebook stand-in keeps its login beside it.
+        internal static string path;
 
         internal static void Load()
         {
