@@ -107,7 +107,7 @@ namespace Tests
             Assert.Equal("* Failed to write database.", Submit("bo@example.com", "secret1", "secret1"));
             database.url = url;
             s.Server.Dispose();
-            Assert.Equal("Please Wait.....", Submit("bo@example.com", "secret1", "secret1"));
+            Assert.StartsWith("* Error ", Submit("bo@example.com", "secret1", "secret1"));
             Assert.Contains("Connection Error: ", s.P.Output.ToString());
             Assert.Equal("Login", s.Scene);
         }

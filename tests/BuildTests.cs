@@ -28,5 +28,17 @@ namespace Tests
                 Assert.Equal(game.cards29.GetRange(0, 4), distributor.playerState[2].GetRange(0, 4));
             }
         }
+
+        // MoveTheCard, on no board's card yet: a clicked or touched card rises by one.
+        [Fact]
+        public void AClickedCardRises()
+        {
+            using (new Play().Start())
+            {
+                GameObject card = new GameObject("Card");
+                card.AddComponent<MoveTheCard>().OnClickOrTouch();
+                Assert.Equal(1f, card.transform.position.y);
+            }
+        }
     }
 }

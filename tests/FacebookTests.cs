@@ -81,6 +81,18 @@ namespace Tests
             Assert.Equal("1000", s.Server.Account(Uid)["silver_coin"]);
         }
 
+        // A user who declined the e-mail permission (the stand-in keeps the granted ones) gets an account too.
+        [Fact]
+        public void FacebookLoginWithoutTheEmailPermission()
+        {
+            using Served s = new Served();
+            System.IO.File.WriteAllText(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") + ".facebook", "public_profile");
+            s.P.Start().Do("wait 1");
+            Assert.Equal("Test User", s.P.Get<Text>("User Name").text);
+            Assert.Equal("facebook", s.Server.Account(Uid)["account_type"]);
+            Assert.Equal("1000", s.Server.Account(Uid)["silver_coin"]);
+        }
+
         [Fact]
         public void ProfilePanelWithInvite()
         {

@@ -158,17 +158,39 @@ namespace Tests
             Assert.True(PlayerPrefs.HasKey("LastCollectionTime"));
         }
 
+        static Play SavedCollection(DateTime saved)
+        {
+            return Home("{\"ints\":{\"TimerOff\":0},\"strings\":{\"LastCollectionTime\":\"" + saved.ToString("o") + "\"}}");
+        }
+
+        static int Effects()
+        {
+            return EngineHost.SceneRoots.Count(go => go.name == "Collect Coin Effect(Clone)");
+        }
+
         [Fact]
         public void HourlyCoinsCountDownFromTheSavedTime()
         {
-            // The game counts |saved - now| on the clock of one day: stay within today.
-            DateTime saved = DateTime.Now.AddSeconds(DateTime.Now.Hour < 12 ? 3590 : -3590);
-            using Play p = Home("{\"ints\":{\"TimerOff\":0},\"strings\":{\"LastCollectionTime\":\"" + saved.ToString("T") + "\"}}");
+            using Play p = SavedCollection(DateTime.Now.AddSeconds(-3590));
             Assert.False(Shown("Collect Coin"));
             Assert.True(p.Get<Image>("Coin Bar").fillAmount > 0.99f);
             Assert.StartsWith("00:", p.Get<Text>("Time Show/Time").text);
             p.Do("wait 12");
-            Assert.True(Shown("Collect Coin") && !Shown("Time Show") && Shown("Collect Coin Effect"));
+            Assert.True(Shown("Collect Coin") && !Shown("Time Show"));
+            Assert.Equal(1, Effects());
+            Assert.Equal(1, PlayerPrefs.GetInt("TimerOff"));
+            // Collecting takes the one effect away.
+            p.Do("click Collect Coin", "wait 0.1");
+            Assert.Equal(0, Effects());
+        }
+
+        // The time of day alone would count 10 minutes from yesterday's collection, not a day.
+        [Fact]
+        public void HourlyCoinsCollectedOnAnEarlierDayAreReady()
+        {
+            using Play p = SavedCollection(DateTime.Now.AddDays(-1).AddMinutes(10));
+            p.Do("wait 1.5");
+            Assert.True(Shown("Collect Coin") && !Shown("Time Show"));
             Assert.Equal(1, PlayerPrefs.GetInt("TimerOff"));
         }
 

@@ -44,9 +44,8 @@ public class CollectFreeCoin : MonoBehaviour {
 			timeShowImage.SetActive (false);
 		}
 		if (PlayerPrefs.HasKey (NativeStorageManager.HourlyLastCollectionTime) && isTimerOff == 0) {
-			lastTime = ConvertTimeIntoSeconds(PlayerPrefs.GetString(NativeStorageManager.HourlyLastCollectionTime));
-			current_time = System.DateTime.Now.ToString("T");
-			currentTime = ConvertTimeIntoSeconds(current_time);
+			lastTime = System.DateTime.Parse(PlayerPrefs.GetString(NativeStorageManager.HourlyLastCollectionTime)).Ticks / (double)System.TimeSpan.TicksPerSecond;
+			currentTime = System.DateTime.Now.Ticks / (double)System.TimeSpan.TicksPerSecond;
 			elapsedTime = lastTime - currentTime;
 			if (elapsedTime < 0)
 				elapsedTime *= -1;
@@ -88,7 +87,7 @@ public class CollectFreeCoin : MonoBehaviour {
 			}
 			yield return new WaitForSeconds(1);
 		}
-		if(coinBar.fillAmount == 1){
+		if(coinBar.fillAmount == 1 && cloneEffect == null){
 			Debug.Log("Coinbar.fillAmount == " + coinBar.fillAmount);
 			cloneEffect = Instantiate(collectCoinEffect, effectPos.position, effectPos.rotation) as GameObject;
 		}
@@ -108,7 +107,7 @@ public class CollectFreeCoin : MonoBehaviour {
 		isTimerOff = 0;
 		timer = unitTime;
 		
-		string savedDate = System.DateTime.Now.ToString("T");
+		string savedDate = System.DateTime.Now.ToString("o");
 		current_time = savedDate;
 		PlayerPrefs.SetString(NativeStorageManager.HourlyLastCollectionTime, savedDate);
 		LocalNotification.SendNotification(1, 60*60, "Hourly Bonus", "Your 50 Free Silver Coins Are Ready!", new Color32(0xff,0x44, 0x44, 255),true, true, true, "notify_icon_small", LocalNotification.NotificationExecuteMode.Inexact);

@@ -100,7 +100,8 @@ public class Database : MonoBehaviour {
 			}
 		}
 		else {
-			Debug.Log("Connection Error: " + w.text);
+			Debug.Log("Connection Error: " + w.error);
+			msgT.text = "* Error " + w.error;
 		}
 	}
 

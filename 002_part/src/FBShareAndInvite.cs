@@ -99,9 +99,9 @@ public class FBShareAndInvite : MonoBehaviour
 	public void OnGameStatusShare(IShareResult result) {
 		if (result.Cancelled || !String.IsNullOrEmpty(result.Error)) {
 			Debug.Log("ShareLink Error: "+result.Error);
-		} else if (!String.IsNullOrEmpty(result.PostId)) {
-			Debug.Log(result.PostId);
 		} else {
+			if (!String.IsNullOrEmpty(result.PostId))
+				Debug.Log(result.PostId);
 			Debug.Log("Successfully Shared");
 			UserInfo.SilverCoin+=25;
 			PlayerPrefs.SetInt(NativeStorageManager.SilverCoin,UserInfo.SilverCoin);

@@ -57,7 +57,7 @@ public class FBUtility : MonoBehaviour
 			Debug.Log("Problem Fetching Profile Pic");
 			return;
 		}
-		userImage.sprite =Sprite.Create(result.Texture,new Rect (0,0,FBProImageWidth,FBProImageHeight),new Vector2(0.5f,0.5f));
+		userImage.sprite =Sprite.Create(result.Texture,new Rect (0,0,result.Texture.width,result.Texture.height),new Vector2(0.5f,0.5f));
 		UserInfo.PlayerImage = userImage;
 	}
 
@@ -75,7 +75,7 @@ public class FBUtility : MonoBehaviour
 			}
 			UserInfo.facebookID = result.ResultDictionary["id"].ToString();
 			UserInfo.PlayerName = result.ResultDictionary ["name"].ToString ();
-			UserInfo.EmailID = result.ResultDictionary["email"].ToString();
+			UserInfo.EmailID = result.ResultDictionary.ContainsKey("email") ? result.ResultDictionary["email"].ToString() : "";
 			UserInfo.AccountType = UserInfo.AccountTypeFacebook;
 			userName.text = UserInfo.PlayerName;
 

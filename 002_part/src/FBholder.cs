@@ -103,7 +103,7 @@ public class FBholder : MonoBehaviour
 		}
 
 		Image image = FBProfilePic.GetComponent<Image> ();
-		image.sprite = Sprite.Create (result.Texture, new Rect (0f, 0f, 128f, 128f), new Vector2 (0.5f, 0.5f));
+		image.sprite = Sprite.Create (result.Texture, new Rect (0f, 0f, result.Texture.width, result.Texture.height), new Vector2 (0.5f, 0.5f));
 	}
 
 	void DealWithProfileName(IGraphResult result)

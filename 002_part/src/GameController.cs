@@ -1189,14 +1189,6 @@ public class GameController : MonoBehaviour {
         // globalMoveCounter is 1 while the leader is playing.
         if (!isTriumphCardShown && globalMoveCounter > 1 && playerDown.isMyTurn)
         {
-            if (UserInfo.hasSound == 1)
-            {
-                audioSourceGC.PlayOneShot(showTrumpSound, 1);
-            }
-
-            GameObject effect = Instantiate(particleEffect, effectPosition.position, effectPosition.rotation);
-            StartCoroutine(DestroyEffectPrefab(effect));
-
             int playedCard = PreviousHandCards[winnerOfLastHand - 1];
             string playedCardName = CardVariables.CardMapReverse[playedCard];
 
@@ -1208,6 +1200,14 @@ public class GameController : MonoBehaviour {
                 if (remainedCardName[0] == playedCardName[0])
                     return;
             }
+
+            if (UserInfo.hasSound == 1)
+            {
+                audioSourceGC.PlayOneShot(showTrumpSound, 1);
+            }
+
+            GameObject effect = Instantiate(particleEffect, effectPosition.position, effectPosition.rotation);
+            StartCoroutine(DestroyEffectPrefab(effect));
 
             // Maps the first character code of the trump name to a dummy-card slot through %10
             // then %7. The result must fall in 0 to 3 because triumphDummyCards holds four

@@ -31,7 +31,7 @@ public class GameLoader : MonoBehaviour {
             // Exact comparison relies on Image clamping fillAmount to 1; at 5 s the bar fills 0.2
             // per second.
             if (loader.fillAmount == 1) {
-                loadingFull = false;
+                loadingFull = true;
                 loadingPanel.SetActive(false);
             }
         }
@@ -51,6 +51,7 @@ public class GameLoader : MonoBehaviour {
         loadingText.text = str;
 
         yield return new WaitForSeconds(0.5f);
-        yield return StartCoroutine(TextChange());
+        if (!loadingFull)
+            StartCoroutine(TextChange());
     }
 }

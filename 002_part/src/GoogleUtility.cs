@@ -91,7 +91,7 @@ public class GoogleUtility : MonoBehaviour
 			{
 				try
 				{
-					uimage.sprite = Sprite.Create(Social.localUser.image, new Rect(0, 0, 96, 96), new Vector2(0.5f, 0.5f));
+					uimage.sprite = Sprite.Create(Social.localUser.image, new Rect(0, 0, Social.localUser.image.width, Social.localUser.image.height), new Vector2(0.5f, 0.5f));
 					UserInfo.PlayerImage = uimage;
 				}
 				catch (Exception e)

@@ -6,5 +6,6 @@ public class MoveTheCard : MonoBehaviour {
 		GameObject card = gameObject;
 		Vector3 newPos = card.transform.position;
 		newPos.y = newPos.y + 1f;
+		card.transform.position = newPos;
 	}
 }

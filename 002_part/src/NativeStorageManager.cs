@@ -14,7 +14,6 @@ public class NativeStorageManager : MonoBehaviour
 			{
 				GameObject go = new GameObject ();
 				nInstance = go.AddComponent<NativeStorageManager> ();
-				Destroy (go);
 			}
 			return nInstance;
 		}
@@ -127,7 +126,7 @@ public class NativeStorageManager : MonoBehaviour
 		wwwForm.AddField ("data", UserInfo.SilverCoin);
 		wwwForm.AddField ("field", "silver_coin");
 
-		WWW w = new WWW ("http://www.cardgame-server.example/game/updateData.php", wwwForm);
+		WWW w = new WWW ("https://www.cardgame-server.example/game/updateData.php", wwwForm);
 		StartCoroutine (UpdateSilverCoin (w));
 	}
 
@@ -156,7 +155,7 @@ public class NativeStorageManager : MonoBehaviour
 		wwwForm.AddField ("data", UserInfo.XP);
 		wwwForm.AddField ("field", "xp");
 
-		WWW w = new WWW ("http://www.cardgame-server.example/game/updateData.php", wwwForm);
+		WWW w = new WWW ("https://www.cardgame-server.example/game/updateData.php", wwwForm);
 		StartCoroutine (UpdateUserXp (w));
 	}
 
@@ -187,7 +186,7 @@ public class NativeStorageManager : MonoBehaviour
 		wwwForm.AddField ("data", UserInfo.Level);
 		wwwForm.AddField ("field", "level");
 
-		WWW w = new WWW ("http://www.cardgame-server.example/game/updateData.php", wwwForm);
+		WWW w = new WWW ("https://www.cardgame-server.example/game/updateData.php", wwwForm);
 		StartCoroutine (UpdateUserLevel (w));
 	}
 
@@ -216,7 +215,7 @@ public class NativeStorageManager : MonoBehaviour
 		wwwForm.AddField ("uid", UserInfo.UniqueID);
 		wwwForm.AddField ("field", fieldName);
 
-		WWW w = new WWW ("http://www.cardgame-server.example/game/incrementData.php", wwwForm);
+		WWW w = new WWW ("https://www.cardgame-server.example/game/incrementData.php", wwwForm);
 		StartCoroutine (UpdateGamePlayData (w));
 	}
 

@@ -137,11 +137,11 @@ public class PlayerController : MonoBehaviour
 	{
 		while (true) {
 			yield return new WaitForSeconds (0.01f);
-			// The fill grows by 1/500 every 0.01 s, so a full sweep takes about 5 seconds; the
-			// exact float checks against 0.5 and 1.0 depend on the added steps landing on those
-			// values.
+			// The fill grows by 1/500 every 0.01 s, so a full sweep takes about 5 seconds; the added
+			// steps miss 0.5 by a rounding error, so the red comes with the first step past it, and
+			// the end with the fill clamped to 1.0.
 			timer.fillAmount = timer.fillAmount + (1.0f / 500);
-			if (timer.fillAmount == 0.5f) {
+			if (timer.fillAmount >= 0.5f && timer.fillAmount < 0.5f + (1.0f / 500)) {
 				timer.color = Color.red;
 			} else if (timer.fillAmount == 1.0f) {
 				timer.fillAmount = 0.0f;
