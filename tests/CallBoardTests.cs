@@ -42,6 +42,8 @@ namespace Tests
         [InlineData("29", "Player1", "Invalid")]
         [InlineData("20 19", "Player2", "Invalid")]
         [InlineData("20 20", "Player1", "Player2")]
+        [InlineData("17 abc", "Player2", "Invalid")]
+        [InlineData("99999999999", "Player1", "Invalid")]
         public void CallRules(string calls, string current, string last)
         {
             using Play p = Game();
@@ -64,6 +66,19 @@ namespace Tests
             p.Do("click Pass");
             Assert.Null(Host.Find("Call Board"));
             Assert.NotNull(Host.Find("Trump Board"));
+        }
+
+        // A pass hands the turn on at the current bid, whatever the field holds.
+        [Theory]
+        [InlineData("")]
+        [InlineData("20")]
+        public void APassIsNoCall(string field)
+        {
+            using Play p = Game();
+            p.Do("type Call Input 17", "click Call", "type Call Input " + field, "click Pass");
+            Turn(p, "Player3", "Player1");
+            p.Do("type Call Input 18", "click Call");
+            Turn(p, "Player1", "Player3");
         }
 
         [Fact]

@@ -46,14 +46,14 @@ public class InputField : MonoBehaviour {
 		int callPoint;
 
 
-		// An empty field counts as the minimum bid of 16; non-numeric text makes int.Parse throw.
+		// An empty field counts as the minimum bid of 16; text that is no number counts as an invalid call.
 		if(string.IsNullOrEmpty(callPointStr))
 		{
 			callPoint = 16;
 		}
 	
 		else{
-		    callPoint = int.Parse(callPointStr);
+		    int.TryParse(callPointStr, out callPoint);
 		}
 
 
@@ -63,6 +63,7 @@ public class InputField : MonoBehaviour {
 			// Passes are never reset by a valid bid, so any third pass overall brings up the trump
 			// board.
 			++passCounter;
+			callPoint = System.Math.Max(playerCallPoint, 16);
 
 			//checks whether all the players have passed previously
 			if(passCounter > 2)
@@ -89,8 +90,7 @@ public class InputField : MonoBehaviour {
 			}
 		}
 
-		// A pass still runs this check, so passing with a valid number in the field also records a
-		// bid.
+		// A pass comes here at the current bid, whatever the field holds, so it only hands the turn on.
 		if(callPoint >= 16 && callPoint <= 28 && callPoint >= playerCallPoint)
 		{
 		
