@@ -251,11 +251,23 @@ namespace Tests
         }
 
         [Fact]
+        public void BackInTheLobbyWhileConnectedConnectsAnew()
+        {
+            using Play p = Lobby();
+            // The lobby drops the connection left from before and, once it is dropped, connects anew.
+            p.Do("click Go Back", "click Online Board", "wait 1");
+            Assert.True(PhotonNetwork.connected);
+            Assert.NotNull(Host.Find("Find Opponent"));
+            Assert.Null(Host.Find("Reload"));
+        }
+
+        [Fact]
         public void ReloadAfterADisconnect()
         {
             using Play p = Lobby();
-            // Back in the lobby while still connected: the lobby drops the connection and offers a reload.
-            p.Do("click Go Back", "click Online Board", "wait 1");
+            // The connection is lost: the lobby offers a reload.
+            PhotonNetwork.Disconnect();
+            p.Do("wait 1");
             Assert.NotNull(Host.Find("Reload"));
             Assert.Null(Host.Find("Connection Status"));
             Assert.Null(Host.Find("Find Opponent"));

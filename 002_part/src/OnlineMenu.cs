@@ -27,17 +27,20 @@ public class OnlineMenu : Photon.MonoBehaviour {
 
 	private bool stop;
 
+	private bool reconnect;
+
 	private string roomName="myRoom";
 
 	private int waitingTime;
 
 	/// <summary>
-	/// Any connection left from an earlier scene is dropped first, so a fresh connect is only
-	/// started when the peer is in its initial created state.
+	/// Any connection left from an earlier scene is dropped first, and a fresh connect is started
+	/// when the peer is in its initial created state: here, or in Update once the drop is done.
 	/// </summary>
 	void Awake(){
 		if (PhotonNetwork.connected) {
 			PhotonNetwork.Disconnect ();
+			reconnect = true;
 		}
 		// Scene sync must be on before a level is loaded, so the second player follows the master
 		// into the match scene.
@@ -79,10 +82,15 @@ public class OnlineMenu : Photon.MonoBehaviour {
 	/// connectFlag makes the ready-state UI setup run once per connection; afterwards only the
 	/// disconnect branch and the back key act.
 	/// </summary>
-	void FixedUpdate () {
+	void Update () {
 		if (!PhotonNetwork.connected) {
 			if (PhotonNetwork.connecting) {
 				Debug.Log ("Connecting to " + PhotonNetwork.ServerAddress);
+			} else if (reconnect) {
+				if (PhotonNetwork.connectionStateDetailed == PeerState.PeerCreated) {
+					reconnect = false;
+					PhotonNetwork.ConnectUsingSettings ("0.9");
+				}
 			} else if (PhotonNetwork.connectionState == ConnectionState.Disconnecting || PhotonNetwork.connectionState == ConnectionState.Disconnected) {
 				findOpponentObject.SetActive (false);
 				retryObject.SetActive (false);
