@@ -213,7 +213,7 @@ public class MultiplayerGameController : Photon.MonoBehaviour
 
         StartCoroutine(StartGame());
     }
-    private void FixedUpdate()
+    private void Update()
     {
         if (countDownFlag && !stopCounting)
         {
@@ -1287,7 +1287,7 @@ public class MultiplayerGameController : Photon.MonoBehaviour
     {
         StartCoroutine(CheckForDouble());
         if(!allPlayers[highestBidderID - 1].isBot && !is7thCardTriumph)
-            CheckForReDouble();
+            StartCoroutine(CheckForReDouble());
     }
 
     public void SetSliderUserCall(float callPoint)

@@ -184,7 +184,7 @@ public class MultiplayerPlayerController : MonoBehaviour {
 
 		// Counts 45 seconds, or stops early once a move sets iAmActive or the game ends. The
 		// countdown panel shows only in the last 15 seconds.
-		while (timeCounter >= 0 && !iAmActive)
+		while (timeCounter > 0 && !iAmActive)
 		{
 			yield return new WaitForSeconds(1f);
 			timeCounter--;
@@ -1803,8 +1803,8 @@ public class MultiplayerPlayerController : MonoBehaviour {
 
 	bool IsHighestBidderInMyTeam()
 	{
-		// Partners differ by exactly 2 (1,3 or 2,4). A highestBidderID of 0 gives a difference of
-		// 2 for seat 2, so a seat can count as "in team" before anyone has bid.
+		// Partners differ by exactly 2 (1,3 or 2,4). Before anyone has bid highestBidderID is -10
+		// (InitialiseGame), so no seat counts as "in team" then.
 		int difference = playerID - MGC.highestBidderID;
 		if (difference < 0)
 			difference *= -1;

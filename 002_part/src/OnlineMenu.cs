@@ -157,7 +157,8 @@ public class OnlineMenu : Photon.MonoBehaviour {
 	public void CancelClicked(){
 		cancelObject.SetActive (false);
 		cancelButtonGO.GetComponent<Image> ().sprite = buttonClicked;
-		// Setting stop ends both the countdown and the wait loop on their next check.
+		// The countdown and the wait loop end here, so a new search does not run beside them.
+		StopAllCoroutines ();
 		stop = true;
 		findOpponentObject.SetActive (true);
 		retryObject.SetActive (false);
