@@ -278,7 +278,7 @@ public class MultiplayerGameController : Photon.MonoBehaviour
             Debug.Log("Problem Fetching Profile Pic");
             return;
         }
-        opponentImage = Sprite.Create(result.Texture, new Rect(0f, 0f, 512f, 512f), new Vector2(0.5f, 0.5f));
+        opponentImage = Sprite.Create(result.Texture, new Rect(0f, 0f, result.Texture.width, result.Texture.height), new Vector2(0.5f, 0.5f));
         isOpponentPictureSet = true;
         if (PhotonNetwork.isMasterClient)
             playerRight.myImage.sprite = opponentImage;
@@ -1495,9 +1495,6 @@ public class MultiplayerGameController : Photon.MonoBehaviour
     {
         if(!isTriumphCardShown && globalMoveCounter > 1 && playerDown.isMyTurn)
         {
-            if (UserInfo.hasSound == 1)
-                audioSourceGC.PlayOneShot(showTrumpSound, 1f);
-
             int firstCard = PreviousHandCards[winnerOfLastHand - 1];
             string firstCardName = CardVariables.CardMapReverse[firstCard];
             
@@ -1509,6 +1506,9 @@ public class MultiplayerGameController : Photon.MonoBehaviour
                     return;
                 }
             }
+
+            if (UserInfo.hasSound == 1)
+                audioSourceGC.PlayOneShot(showTrumpSound, 1f);
 
             GameObject instance = Instantiate(particleEffect, effectPosition.position, effectPosition.rotation);
             StartCoroutine(DestroyEffectPrefab(instance));
