@@ -313,6 +313,25 @@ namespace Tests
             }
         }
 
+        // RIGHT, after you led a Diamond in a later trick of a shown Heart trump, holds neither: a low card
+        // of its longest suit.
+        [Fact]
+        public void ABotWithNeitherTheLedSuitNorATrumpPlaysALowCard()
+        {
+            using Play p = Practice();
+            p.Do("wait 2");
+            GameController g = Board;
+            g.globalMoveCounter = 2;
+            g.winnerOfLastHand = 1;
+            g.PreviousHandCards[0] = CardVariables.CardMap["D7"];
+            g.isTriumphCardShown = true;
+            g.triumphCardName = "H";
+            g.highestBidderID = 1;
+            g.allPlayers[1].myRemainingCards = Ids("SA C7 SJ");
+            g.StartCoroutine(g.allPlayers[1].GiveMove());
+            Assert.Contains("Player 2 played SA", p.Do("wait 1.5"));
+        }
+
         // Your trump show finds that you and UP hold no Diamond: your turn stops under the abort panel,
         // and Abort clears the round for the next deal.
         [Fact]
